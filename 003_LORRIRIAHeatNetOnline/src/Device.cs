@@ -56,8 +56,8 @@ namespace LORRIRIA.HeatNetOnline
 		{
 			switch (m_digiModel)
 			{
-				case DigiModel.HeatNetA: return DeviceModel.A;
-				case DigiModel.HeatNetB: return DeviceModel.B;
+				case DigiModel.ME_9210_4x8: return DeviceModel.A;
+				case DigiModel.ME_7520_2x4: return DeviceModel.B;
 			}
 
 			return DeviceModel.Invalid;
@@ -110,7 +110,7 @@ namespace LORRIRIA.HeatNetOnline
 			if (m_vendorGuid == AddpVendorGuid_R1)
 			{
 				//Device Type A with old vendor Guid
-				m_digiModel = DigiModel.HeatNetA;
+				m_digiModel = DigiModel.ME_9210_4x8;
 				requestedFieldsLoaded = true;
 			}
 
@@ -270,7 +270,7 @@ namespace LORRIRIA.HeatNetOnline
 		///<summary>
 		///Indicates if the dhcp settings are enabled
 		///</summary>
-		public bool DHCPEnabled { get { return m_info.DHCPMode == AddpDHCPMode.Mode1; } }
+		public bool DHCPEnabled { get { return m_info.DHCPMode == AddpDHCPMode.Enabled; } }
 
 		///<summary>
 		///Gets the current gateway ip address

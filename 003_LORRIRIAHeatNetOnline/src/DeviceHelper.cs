@@ -1,5 +1,3 @@
-using LORRIRIA.Unit;
-
 namespace LORRIRIA.HeatNetOnline
 {
 	/// <summary>This class contains helper methods for dealing with a Device object [a field layout]</summary>

@@ -87,7 +87,7 @@ namespace LORRIRIA.HeatNetOnline
 				// When a field is not reported, the row shows address 0 rather than being left
 				// blank.
 				AddpIPAddress ipAddress = new AddpIPAddress(0);
-				if ((info.ValidDataFlags & AddpInfoValidFlags.IpAddress) == AddpInfoValidFlags.IpAddress)
+				if ((info.ValidDataFlags & AddpInfoValidFlags.IPAddress) == AddpInfoValidFlags.IPAddress)
 				{
 					ipAddress = info.IPAddress;
 				}

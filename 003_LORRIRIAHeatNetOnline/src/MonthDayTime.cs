@@ -161,7 +161,7 @@ namespace LORRIRIA.HeatNetOnline
 			if (s2 < MinSecond || s2 > 59) return false;
 
 			// More range checking
-			if (d > HeatNetCultureInfo.MonthMaxDays[m]) return false;
+			if (d > HeatNetCultureInfo.MonthMaxDays[m - 1]) return false;
 
 			// Construct output
 			result = new MonthDayTime(m, d, h, s1, s2);
