@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraTab;
 
 namespace LORRIRIA.HeatNetOnline.Browser

@@ -238,7 +238,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
             this.m_timeZoneEdit.DSTEndTime = "23:59:59.000";
             this.m_timeZoneEdit.DSTOffset = 0;
             this.m_timeZoneEdit.DSTStartTime = "00:00:00.000";
-            this.m_timeZoneEdit.DSTTimeMode = DeviceTimeZoneInfo.DSTTimeMode.Disabled;
+            this.m_timeZoneEdit.DSTTimeMode = DeviceTimeZoneInfo.DSTTimeMode.None;
             this.m_timeZoneEdit.EditEnabled = false;
             this.m_timeZoneEdit.Location = new System.Drawing.Point(73, 0);
             this.m_timeZoneEdit.Name = "m_timeZoneEdit";

@@ -239,7 +239,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
                 XmlNode wrapperElement = doc.DocumentElement;
                 XmlNamespaceManager nsmgr = new XmlNamespaceManager( doc.NameTable );
-                nsmgr.AddNamespace( "ns", "http://www.daldavan.com/heatnet" );
+                nsmgr.AddNamespace( "ns", "http://www.maker.example/heatnet" );
                 // If any expected element is missing, the null node makes a later access throw.
                 // The catch below shows the message, and m_dataValid stays false.
                 XmlNode serverSettingsElement = wrapperElement.SelectSingleNode( "ns:serverSettings", nsmgr );

@@ -67,8 +67,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
             // show extended version info if device is known to have it
             if (m_device.DeviceInfoFlags.HasFlag(
-                DeviceInfoFlags.MasterVersion | 
-                DeviceInfoFlags.SlaveVersion))
+                DeviceInfoFlags.Version))
             {
                 m_versionValueLabel.Text = m_device.Version;
                 m_buildValueLabel.Text = m_device.Build;

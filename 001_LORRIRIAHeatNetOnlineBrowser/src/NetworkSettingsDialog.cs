@@ -414,7 +414,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                             state = UpdateState.Network;
                             break;
                         case UpdateState.Network:
-                            if (updateInfo.DHCPMode == AddpDHCPMode.None)
+                            if (updateInfo.DHCPMode == AddpDHCPMode.Disabled)
                             {
                                 ControlHelper.TryInvoke(this, setStatus, "Setting Network Addresses...");
                                 ControlHelper.TryInvoke(this, setProgress, 25);
@@ -495,7 +495,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                     bool stop = true;
 
                     // Time out errors are retried up to three times.
-                    if (ex.Error == AddpError.TimeOutError && errorCount < 3)
+                    if (ex.Error == AddpError.Timeout && errorCount < 3)
                     {
                         stop = false;
                         errorCount++;
@@ -536,7 +536,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
             parameters.IP = new AddpIPAddress(m_ipAddressEditor.Value.GetAddressBytes());
             parameters.Subnet = new AddpIPAddress(m_subnetMaskEditor.Value.GetAddressBytes());
             parameters.Gateway = new AddpIPAddress(m_gatewayAddressEditor.Value.GetAddressBytes());
-            parameters.DHCPMode = (m_dhcpComboBoxEdit.SelectedIndex == 1 ? AddpDHCPMode.Client : AddpDHCPMode.None);
+            parameters.DHCPMode = (m_dhcpComboBoxEdit.SelectedIndex == 1 ? AddpDHCPMode.Enabled : AddpDHCPMode.Disabled);
 
             m_updateThreadCancel = new CancellationTokenSource();
             m_updateThread = new Thread(() => UpdateThread(parameters, m_updateThreadCancel.Token));
@@ -606,13 +606,13 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
             switch (addressClass)
             {
-                case IPv4AddressClass.ClassA:
+                case IPv4AddressClass.A:
                     m_subnetMaskEditor.Value = IPv4Helper.DefaultClassASubnetMask;
                     break;
-                case IPv4AddressClass.ClassB:
+                case IPv4AddressClass.B:
                     m_subnetMaskEditor.Value = IPv4Helper.DefaultClassBSubnetMask;
                     break;
-                case IPv4AddressClass.ClassC:
+                case IPv4AddressClass.C:
                     m_subnetMaskEditor.Value = IPv4Helper.DefaultClassCSubnetMask;
                     break;
             }

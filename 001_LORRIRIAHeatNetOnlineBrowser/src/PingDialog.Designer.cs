@@ -34,7 +34,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
       this.m_okButton = new DevExpress.XtraEditors.SimpleButton();
       this.m_ipLabel = new DevExpress.XtraEditors.LabelControl();
       this.m_imageList = new System.Windows.Forms.ImageList(this.components);
-      this.m_ipAddressEditor = new LORRIRIA.HeatNetOnline.Browser.IPv4AddressEdit();
+      this.m_ipAddressEditor = new LORRIRIA.HeatNetOnline.IPv4AddressEdit();
       this.m_updateTimer = new System.Windows.Forms.Timer(this.components);
       this.SuspendLayout();
       // 

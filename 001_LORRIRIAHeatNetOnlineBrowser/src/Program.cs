@@ -15,11 +15,11 @@ namespace LORRIRIA.HeatNetOnline.Browser
         /// </summary>
         static void OnApplication_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
-            
+            ExceptionDialog.ShowDialog(e.Exception);
         }
         static void OnCurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-           
+            ExceptionDialog.ShowDialog(e.ExceptionObject as Exception);
         }
 
         /// <summary>
@@ -62,9 +62,9 @@ namespace LORRIRIA.HeatNetOnline.Browser
                 Application.SetCompatibleTextRenderingDefault(false);
                 Application.Run(new MainForm());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                
+                ExceptionDialog.ShowDialog(ex);
             }
         }
 
