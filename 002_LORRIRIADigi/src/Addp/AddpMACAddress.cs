@@ -13,7 +13,7 @@ namespace LORRIRIA.Digi.Addp
 	/// MAC addresses are 48-bit values identifying a network interface on a TCP/IP network.
 	/// On Ethernet networks, the MAC address represents a node on the network.
 	/// </remarks>
-	[StructLayout(LayoutKind.Explicit)]
+	[StructLayout(LayoutKind.Sequential)]
 	[SuppressMessage("Microsoft.Design", "CA1008:EnumsShouldHaveZeroValue",
 		Justification = "AddpMacAddress does not need a zero value.")]
 	public struct AddpMACAddress
@@ -24,7 +24,6 @@ namespace LORRIRIA.Digi.Addp
 		/// Marshaled inline as exactly six bytes; a default instance holds a null array until
 		/// InitializeIfNeeded runs.
 		/// </summary>
-		[FieldOffset(0)]
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = AddpClient.MACAddressLength, ArraySubType = UnmanagedType.U1)]
 		byte[] m_bytes;
 		
