@@ -44,33 +44,52 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			DSTStartTime = new DSTTime(string.Empty);
 			DSTEndTime = new DSTTime(string.Empty);
 
+			// Some runtimes split the years into one rule per daylight period with standard-time
+			// rules between them, so the rule in force is the first daylight rule not yet ended.
 			TimeZoneInfo.AdjustmentRule rule = null;
 			DateTime today = DateTime.Today;
 			if (info.SupportsDaylightSavingTime)
 			{
 				foreach (TimeZoneInfo.AdjustmentRule candidate in info.GetAdjustmentRules())
 				{
-					if (candidate.DateStart <= today && today <= candidate.DateEnd && candidate.DaylightDelta != TimeSpan.Zero)
-						rule = candidate;
+					if (candidate.DateEnd < today || candidate.DaylightDelta == TimeSpan.Zero) continue;
+					if (rule == null || candidate.DateStart < rule.DateStart) rule = candidate;
 				}
 			}
 
 			if (rule != null)
 			{
+				// A fixed-date rule that covers a single daylight period stands for the weekday of
+				// the month it falls on, as the runtime writes out a recurring rule year by year.
+				bool perPeriod = (rule.DateEnd - rule.DateStart).TotalDays < 366;
+				bool floating = perPeriod || !rule.DaylightTransitionStart.IsFixedDateRule;
+
 				DSTEnabled = true;
 				DSTOffset = (int)rule.DaylightDelta.TotalSeconds;
-				DSTMode = rule.DaylightTransitionStart.IsFixedDateRule ? DSTTimeMode.Fixed : DSTTimeMode.Floating;
-				DSTStartTime = new DSTTime(FormatTransition(rule.DaylightTransitionStart));
-				DSTEndTime = new DSTTime(FormatTransition(rule.DaylightTransitionEnd));
+				DSTMode = floating ? DSTTimeMode.Floating : DSTTimeMode.Fixed;
+				DSTStartTime = new DSTTime(FormatTransition(rule.DaylightTransitionStart, rule.DateStart.Year, floating));
+				DSTEndTime = new DSTTime(FormatTransition(rule.DaylightTransitionEnd, rule.DateEnd.Year, floating));
 			}
 		}
 
-		private static string FormatTransition(TimeZoneInfo.TransitionTime time)
+		private static string FormatTransition(TimeZoneInfo.TransitionTime time, int year, bool floating)
 		{
-			DateTime t = time.TimeOfDay;
+			TimeSpan t = time.TimeOfDay.TimeOfDay;
+			if (t.Seconds == 59) t = t.Add(TimeSpan.FromSeconds(1));
+			if (t.Days > 0) t = t.Subtract(TimeSpan.FromDays(1));
+			byte hour = (byte)t.Hours, minute = (byte)t.Minutes, second = (byte)t.Seconds;
+
+			if (!floating)
+				return new MonthDayTime((byte)time.Month, (byte)time.Day, hour, minute, second).ToString();
+
+			int week = time.Week;
+			DayOfWeek day = time.DayOfWeek;
 			if (time.IsFixedDateRule)
-				return new MonthDayTime((byte)time.Month, (byte)time.Day, (byte)t.Hour, (byte)t.Minute, (byte)t.Second).ToString();
-			return new MonthWeekDayTime((byte)time.Month, (byte)time.Week, (byte)time.DayOfWeek, (byte)t.Hour, (byte)t.Minute, (byte)t.Second).ToString();
+			{
+				day = new DateTime(year, time.Month, time.Day).DayOfWeek;
+				week = (time.Day + 7 > DateTime.DaysInMonth(year, time.Month)) ? MonthWeekDayTime.MaxWeek : (time.Day - 1) / 7 + 1;
+			}
+			return new MonthWeekDayTime((byte)time.Month, (byte)week, (byte)day, hour, minute, second).ToString();
 		}
 
 		/// <summary>

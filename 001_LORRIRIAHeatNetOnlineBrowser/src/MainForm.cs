@@ -348,6 +348,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 		private void SortDevices()
 		{
+			m_treeView.Sort();
 			return;
 		}
 

@@ -349,6 +349,7 @@ namespace DevExpress.XtraEditors
   {
     public CheckEdit()
     {
+      AutoSize = true;
       Properties = new RepositoryItemCheckEdit(this);
       CheckedChanged += delegate { if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty); };
     }

@@ -89,6 +89,7 @@ typedef struct {
 
 /* Mono's embedding API, exported by the mono executable that loads this library. */
 extern void *mono_get_root_domain(void);
+extern void *mono_domain_get(void);
 extern void *mono_thread_attach(void *domain);
 extern void *mono_get_corlib(void);
 extern void *mono_class_from_name(void *image, const char *name_space, const char *name);
@@ -99,7 +100,8 @@ static void signal_event(void *event)
 {
     static void *method;
     void *args[1];
-    mono_thread_attach(mono_get_root_domain());
+    /* A managed caller stays in its own application domain; the library's thread joins the root. */
+    if (!mono_domain_get()) mono_thread_attach(mono_get_root_domain());
     if (!method) {
         void *klass = mono_class_from_name(mono_get_corlib(), "System.Threading", "NativeEventCalls");
         if (klass) method = mono_class_get_method_from_name(klass, "SetEvent_internal", 1);

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using LORRIRIA.Digi.Addp;
+using LORRIRIA.HeatNetOnline;
+using LORRIRIA.HeatNetOnline.Browser;
+using Xunit;
+
+namespace LORRIRIA.Tests
+{
+  [Collection("Devices")]
+  public class DeviceTests
+  {
+    private static DeviceWatcher NewWatcher()
+    {
+      var watcher = new DeviceWatcher(0x44564B54, Device.AddpVendorGuid_R1);
+      watcher.AddVendor(0x44564B54, Device.AddpVendorGuid_R2);
+      return watcher;
+    }
+
+    private static bool Eventually(Func<bool> condition, double seconds)
+    {
+      DateTime end = DateTime.Now.AddSeconds(seconds);
+      while (DateTime.Now < end && !condition()) Thread.Sleep(100);
+      return condition();
+    }
+
+    [Fact]
+    public void WatcherReportsEachStandInDeviceOnce()
+    {
+      var found = new ConcurrentQueue<Device>();
+      var watcher = NewWatcher();
+      watcher.DeviceFound += (s, e) => found.Enqueue(e.Device);
+      watcher.Start();
+      try
+      {
+        Assert.True(Eventually(() => found.Any(d => d.MACAddress.ToString() == StandIn.MacB), 10));
+        Thread.Sleep(6000);
+      }
+      finally { watcher.Stop(); }
+
+      var a = found.Where(d => d.MACAddress.ToString() == StandIn.MacA).ToList();
+      var b = found.Where(d => d.MACAddress.ToString() == StandIn.MacB).ToList();
+      Assert.Single(a);
+      Assert.Single(b);
+      Assert.Equal(IPAddress.Parse("127.0.0.10"), a[0].IPAddress);
+      Assert.Equal(IPAddress.Parse("255.0.0.0"), a[0].SubnetMask);
+      Assert.Equal(DeviceModel.A, a[0].DeviceModel);
+      Assert.Equal(IPAddress.Parse("127.0.0.11"), b[0].IPAddress);
+      Assert.Equal(DeviceModel.B, b[0].DeviceModel);
+      Assert.Equal("3.10-c", b[0].Version);
+    }
+
+    [Fact]
+    public void WatcherReportsANetworkChange()
+    {
+      var changed = new ConcurrentQueue<Device>();
+      var watcher = NewWatcher();
+      watcher.DeviceNetworkChanged += (s, e) => changed.Enqueue(e.Device);
+      watcher.Start();
+      try
+      {
+        Thread.Sleep(3000);
+        var client = new AddpClient();
+        client.Open(0x44564B54, Device.AddpVendorGuid_R1);
+        var mac = new AddpMACAddress("00:40:9D:52:10:20");
+        client.SetNetwork(mac, new AddpIPAddress("127.0.0.30"), new AddpIPAddress("255.0.0.0"), new AddpIPAddress("127.0.0.1"), Device.Password);
+        client.RebootDevice(mac, Device.Password);
+        client.Close();
+        Assert.True(Eventually(() => changed.Any(d => d.IPAddress.Equals(IPAddress.Parse("127.0.0.30"))), 25));
+      }
+      finally { watcher.Stop(); }
+    }
+
+    [Fact]
+    public void AddpRefusesAWrongPasswordAndTimesOutOnAnUnknownDevice()
+    {
+      var client = new AddpClient();
+      client.Open(0x44564B54, Device.AddpVendorGuid_R1);
+      try
+      {
+        var ex = Assert.Throws<AddpException>(() => client.SetNetwork(new AddpMACAddress(StandIn.MacA), new AddpIPAddress("127.0.0.10"),
+          new AddpIPAddress("255.0.0.0"), new AddpIPAddress("127.0.0.1"), "wrong"));
+        Assert.Equal(AddpError.AuthenticationFailed, ex.Error);
+
+        var info = new AddpDeviceInfo();
+        Assert.False(client.GetDeviceInfo(new AddpMACAddress("00:40:9D:52:10:99"), ref info));
+        Assert.True(client.GetDeviceInfo(new AddpMACAddress(StandIn.MacA), ref info));
+        Assert.Equal("127.0.0.10", info.IPAddress.ToString());
+      }
+      finally { client.Close(); }
+    }
+
+    [Fact]
+    public void MainWindowListsDevicesAndShowsTheirPages()
+    {
+      Ui.Run(() =>
+      {
+        using (var form = new MainForm())
+        {
+          form.Show();
+          var tree = Ui.Find<TreeView>(form, "m_treeView");
+          Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(StandIn.MacA) && tree.Nodes.ContainsKey(StandIn.MacB)));
+          TreeNode node = tree.Nodes[StandIn.MacA];
+          Assert.Equal("Device - 127.0.0.10", node.Text);
+          Assert.Equal(new[] { "Model = ME9210 4/8 (A)", "MAC = " + StandIn.MacA, "Network = 127.0.0.0/8", "IP = 127.0.0.10",
+            "Mask = 255.0.0.0", "Gateway = 127.0.0.1", "DHCP = Disabled" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+          tree.SelectedNode = node;
+          Assert.True(Ui.WaitUntil(() => form.Controls.Find("m_nameTextEdit", true).Length == 1));
+          var name = Ui.Find<DevExpress.XtraEditors.TextEdit>(form, "m_nameTextEdit");
+          Assert.True(Ui.WaitUntil(() => name.Text == "HeatNet 52100A"));
+          Assert.Equal(IPAddress.Parse("127.0.0.10"), Ui.Find<IPv4AddressEdit>(form, "m_ipEdit").Value);
+          var tabs = Ui.Find<DevExpress.XtraTab.XtraTabControl>(form, "m_tabControl");
+          tabs.SelectedTabPage = Ui.Find<DevExpress.XtraTab.XtraTabPage>(form, "m_serverTabPage");
+          var zone = Ui.Find<DevExpress.XtraEditors.ComboBoxEdit>(form, "m_timeZoneComboBoxEdit");
+          Assert.True(Ui.WaitUntil(() => Ui.Find<DevExpress.XtraEditors.PanelControl>(form, "m_timeZonePanel").Enabled));
+          Assert.Equal("(None)", zone.Text);
+
+          Ui.Field<ToolStripMenuItem>(form, "m_refreshDevicesMenuItem").PerformClick();
+          Assert.Equal(0, tree.Nodes.Count);
+          Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(StandIn.MacA) && tree.Nodes.ContainsKey(StandIn.MacB)));
+          form.Close();
+        }
+      });
+    }
+  }
+}
