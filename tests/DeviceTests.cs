@@ -122,7 +122,7 @@ namespace LORRIRIA.Tests
           Assert.Equal("(None)", zone.Text);
 
           Ui.Field<ToolStripMenuItem>(form, "m_refreshDevicesMenuItem").PerformClick();
-          Assert.Equal(0, tree.Nodes.Count);
+          Assert.Empty(tree.Nodes);
           Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(StandIn.MacA) && tree.Nodes.ContainsKey(StandIn.MacB)));
           form.Close();
         }

@@ -202,6 +202,7 @@ namespace LORRIRIA.HeatNetOnline
           Stream responseDataStream = response.GetResponseStream();
           StreamReader responseReader = new StreamReader(responseDataStream);
           string strResponse = responseReader.ReadToEnd();
+          response.Close();
 
           // A schema path that is set but not found on disk skips validation without an error.
           if (!string.IsNullOrEmpty(schemaName))

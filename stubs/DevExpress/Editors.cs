@@ -468,35 +468,39 @@ namespace DevExpress.XtraTab
   /// </summary>
   public class XtraTabControl : TabControl, ISupportInitialize
   {
-    private XtraTabPage m_current;
+    private XtraTabPage m_leaving;
 
     public event TabPageChangingEventHandler SelectedPageChanging;
 
+    /// <summary>
+    /// While a change is asked about, this is still the page being left.
+    /// </summary>
     public XtraTabPage SelectedTabPage
     {
-      get { return m_current ?? (SelectedTab as XtraTabPage); }
+      get { return m_leaving ?? (SelectedTab as XtraTabPage); }
       set { SelectedTab = value; }
+    }
+
+    protected override void OnDeselecting(TabControlCancelEventArgs e)
+    {
+      base.OnDeselecting(e);
+      m_leaving = e.TabPage as XtraTabPage;
     }
 
     protected override void OnSelecting(TabControlCancelEventArgs e)
     {
       base.OnSelecting(e);
-      if (e.Cancel || SelectedPageChanging == null || m_current == null || m_current == e.TabPage) return;
-      TabPageChangingEventArgs args = new TabPageChangingEventArgs(m_current, e.TabPage as XtraTabPage);
-      SelectedPageChanging(this, args);
-      e.Cancel = args.Cancel;
-    }
-
-    protected override void OnSelected(TabControlEventArgs e)
-    {
-      base.OnSelected(e);
-      m_current = SelectedTab as XtraTabPage;
-    }
-
-    protected override void OnControlAdded(ControlEventArgs e)
-    {
-      base.OnControlAdded(e);
-      if (m_current == null) m_current = SelectedTab as XtraTabPage;
+      try
+      {
+        if (e.Cancel || SelectedPageChanging == null || m_leaving == null || m_leaving == e.TabPage) return;
+        TabPageChangingEventArgs args = new TabPageChangingEventArgs(m_leaving, e.TabPage as XtraTabPage);
+        SelectedPageChanging(this, args);
+        e.Cancel = args.Cancel;
+      }
+      finally
+      {
+        m_leaving = null;
+      }
     }
 
     public void BeginInit() { }

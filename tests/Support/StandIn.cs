@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using LORRIRIA.Digi.Addp;
+using LORRIRIA.HeatNetOnline;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +30,7 @@ namespace LORRIRIA.Tests
       "ip=127.0.0.22,mac=00:40:9D:52:10:22,model=B",
       "ip=127.0.0.23,mac=00:40:9D:52:10:23,model=A",
       "ip=127.0.0.24,mac=00:40:9D:52:10:24,model=B",
+      "ip=127.0.0.26,mask=255.255.255.0,mac=00:40:9D:52:10:26,model=A",
     };
 
     private readonly Process m_process;
@@ -50,6 +53,46 @@ namespace LORRIRIA.Tests
       m_process.BeginOutputReadLine();
       m_process.BeginErrorReadLine();
       Thread.Sleep(1500);
+    }
+
+    /// <summary>
+    /// The device as ADDP reports it now, as the program's watcher would hand it on.
+    /// </summary>
+    public static Device Find(string mac, Guid vendorGuid)
+    {
+      var client = new AddpClient();
+      client.Open(0x44564B54, vendorGuid);
+      try
+      {
+        var info = new AddpDeviceInfo();
+        for (int attempt = 0; attempt < 10; attempt++)
+          if (client.GetDeviceInfo(new AddpMACAddress(mac), ref info)) return new Device(0x44564B54, vendorGuid, info);
+        throw new Exception("device " + mac + " does not answer");
+      }
+      finally { client.Close(); }
+    }
+
+    /// <summary>
+    /// Reads what the device's console says, through its status port.
+    /// </summary>
+    public static string Console(string ip)
+    {
+      var text = new System.Text.StringBuilder();
+      using (var udp = new System.Net.Sockets.UdpClient())
+      {
+        byte[] request = new StatusPort.ReadStdioRequest().GetBytes();
+        var endPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(ip), StatusPort.Port);
+        for (;;)
+        {
+          udp.Send(request, request.Length, endPoint);
+          byte[] datagram;
+          StatusPort.ReadStdioResponse response;
+          if (!udp.TryReceive(2000, out datagram, ref endPoint) ||
+              !StatusPort.ReadStdioResponse.TryParse(new MemoryStream(datagram), out response) || response.Length == 0)
+            return text.ToString();
+          text.Append(response.Data);
+        }
+      }
     }
 
     public void Dispose()

@@ -48,6 +48,14 @@ namespace LORRIRIA.Tests
       return root.Controls.Find(name, true).OfType<T>().First();
     }
 
+    /// <summary>
+    /// Clicks a control that has no PerformClick, such as a label.
+    /// </summary>
+    public static void Click(Control control)
+    {
+      typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+    }
+
     public static T Field<T>(object owner, string name)
     {
       return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
