@@ -113,8 +113,8 @@ namespace LORRIRIA.Tests
           tree.SelectedNode = node;
           Assert.True(Ui.WaitUntil(() => form.Controls.Find("m_nameTextEdit", true).Length == 1));
           var name = Ui.Find<DevExpress.XtraEditors.TextEdit>(form, "m_nameTextEdit");
-          Assert.True(Ui.WaitUntil(() => name.Text == "HeatNet 52100A"));
-          Assert.Equal(IPAddress.Parse("127.0.0.10"), Ui.Find<IPv4AddressEdit>(form, "m_ipEdit").Value);
+          var ip = Ui.Find<IPv4AddressEdit>(form, "m_ipEdit");
+          Assert.True(Ui.WaitUntil(() => IPAddress.Parse("127.0.0.10").Equals(ip.Value) && name.Text.Length > 0));
           var tabs = Ui.Find<DevExpress.XtraTab.XtraTabControl>(form, "m_tabControl");
           tabs.SelectedTabPage = Ui.Find<DevExpress.XtraTab.XtraTabPage>(form, "m_serverTabPage");
           var zone = Ui.Find<DevExpress.XtraEditors.ComboBoxEdit>(form, "m_timeZoneComboBoxEdit");

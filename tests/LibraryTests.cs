@@ -13,25 +13,19 @@ namespace LORRIRIA.Tests
 {
   public class LibraryTests
   {
-    static object SetField(object boxed, string name, object value)
-    {
-      boxed.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(boxed, value);
-      return boxed;
-    }
-
     static AddpDeviceInfo Info(string vendorData)
     {
       object info = new AddpDeviceInfo();
-      SetField(info, "m_macAddress", new AddpMACAddress("00:40:9D:01:02:03"));
+      Fake.SetField(info, "m_macAddress", new AddpMACAddress("00:40:9D:01:02:03"));
       if (vendorData != null)
       {
         byte[] data = new byte[255];
         Encoding.ASCII.GetBytes(vendorData).CopyTo(data, 0);
         object vd = new AddpVendorData();
-        SetField(vd, "m_data", data);
-        SetField(vd, "m_length", (byte)vendorData.Length);
-        SetField(info, "m_vendorData", vd);
-        SetField(info, "m_validDataFlags", AddpInfoValidFlags.MACAddress | AddpInfoValidFlags.VendorData);
+        Fake.SetField(vd, "m_data", data);
+        Fake.SetField(vd, "m_length", (byte)vendorData.Length);
+        Fake.SetField(info, "m_vendorData", vd);
+        Fake.SetField(info, "m_validDataFlags", AddpInfoValidFlags.MACAddress | AddpInfoValidFlags.VendorData);
       }
       return (AddpDeviceInfo)info;
     }

@@ -58,7 +58,12 @@ namespace LORRIRIA.Tests
 
     public static T Field<T>(object owner, string name)
     {
-      return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+      for (Type type = owner.GetType(); type != null; type = type.BaseType)
+      {
+        FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        if (field != null) return (T)field.GetValue(owner);
+      }
+      throw new MissingFieldException(owner.GetType().Name, name);
     }
 
     /// <summary>
@@ -94,11 +99,55 @@ namespace LORRIRIA.Tests
     }
 
     /// <summary>
-    /// Runs an action once the modal loop of a dialog is running.
+    /// Acts on each dialog of a type once it is open, as a user would; the action runs inside the
+    /// dialog's modal loop.
     /// </summary>
-    public static void WhenShown(Form dialog, Action action)
+    public sealed class OnDialog<T> : IDisposable where T : Form
     {
-      dialog.Shown += delegate { dialog.BeginInvoke(action); };
+      private readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer { Interval = 200 };
+      private readonly HashSet<Form> m_seen = new HashSet<Form>();
+      public Exception Error;
+
+      public OnDialog(Action<T> action)
+      {
+        m_timer.Tick += delegate
+        {
+          foreach (T form in Application.OpenForms.OfType<T>().ToList())
+          {
+            if (!form.Visible || !m_seen.Add(form)) continue;
+            try { action(form); }
+            catch (Exception ex) { Error = ex; form.Close(); }
+          }
+        };
+        m_timer.Start();
+      }
+
+      public int Count { get { return m_seen.Count; } }
+
+      public void Dispose()
+      {
+        m_timer.Stop();
+        m_timer.Dispose();
+        if (Error != null) throw new Exception("dialog step failed: " + Error.Message, Error);
+      }
+    }
+
+    /// <summary>
+    /// Picks a file in an open file dialog once it shows.
+    /// </summary>
+    public static System.Windows.Forms.Timer PickFile(FileDialog dialog, string path)
+    {
+      var timer = new System.Windows.Forms.Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        Form form = Field<Form>(dialog, "form");
+        if (form == null || !form.Visible) return;
+        timer.Stop();
+        Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+        Field<Button>(dialog, "openSaveButton").PerformClick();
+      };
+      timer.Start();
+      return timer;
     }
   }
 }
