@@ -25,7 +25,7 @@ export ADDP_STUB_ENDPOINT="${ADDP_STUB_ENDPOINT:-127.0.0.1:30718}"
 mono "$stub/DeviceStub.exe" --factory 127.77.0.100,255.255.255.0,127.77.0.1 \
   --device ip=127.77.0.10,mask=255.255.255.0,gateway=127.77.0.1,mac=00:40:9D:52:00:0A,model=A,version=2.05-b,build=1234 \
   --device ip=127.77.0.11,mask=255.255.255.0,gateway=127.77.0.1,mac=00:40:9D:52:00:0B,model=B,version=3.10-c,build=2001,external=8080 \
-  > /tmp/heatnet-devices.log 2>&1 &
+  --service 127.0.0.1:8081 > /tmp/heatnet-devices.log 2>&1 &
 stub_pid=$!
 trap 'kill $stub_pid 2>/dev/null || true' EXIT
 sleep 1

@@ -3,7 +3,10 @@
 // upload, file delete) and the UDP status port on the device's own address, and it answers the
 // ADDP stand-in (stubs/addp) on one UDP endpoint for all devices.
 //
-//   mono DeviceStub.exe [--endpoint 127.0.0.1:30718] [--factory ip,mask,gateway]
+// With --service it also stands in for the HeatNet Online web service: any request to a path that
+// ends in SendHeatNet is answered with XML built from the request.
+//
+//   mono DeviceStub.exe [--endpoint 127.0.0.1:30718] [--factory ip,mask,gateway] [--service 127.0.0.1:8081]
 //     --device ip=127.77.0.10,mask=255.255.255.0,gateway=127.77.0.1,mac=00:40:9D:52:00:01,model=A,version=2.05-b,build=1234
 using System;
 using System.Collections.Generic;
@@ -40,6 +43,7 @@ namespace LORRIRIA.HeatNetOnline.Stubs
         {
           case "--endpoint": endpoint = args[i + 1]; break;
           case "--device": devices.Add(args[i + 1]); break;
+          case "--service": StartService(ParseEndPoint(args[i + 1])); break;
           case "--factory":
             string[] parts = args[i + 1].Split(',');
             factory.IPAddress = IPAddress.Parse(parts[0]);
@@ -55,12 +59,59 @@ namespace LORRIRIA.HeatNetOnline.Stubs
       foreach (string text in devices)
         s_hosts.Add(new DeviceHost(ParseDevice(text, factory)));
 
-      int colon = endpoint.LastIndexOf(':');
-      UdpClient addp = new UdpClient(new IPEndPoint(IPAddress.Parse(endpoint.Substring(0, colon)), int.Parse(endpoint.Substring(colon + 1))));
+      UdpClient addp = new UdpClient(ParseEndPoint(endpoint));
       Console.WriteLine("device stand-in: {0} device(s), ADDP endpoint {1}", s_hosts.Count, endpoint);
       ServeAddp(addp);
       return 0;
     }
+
+    private static IPEndPoint ParseEndPoint(string text)
+    {
+      int colon = text.LastIndexOf(':');
+      return new IPEndPoint(IPAddress.Parse(text.Substring(0, colon)), int.Parse(text.Substring(colon + 1)));
+    }
+
+    #region Web service
+
+    private static void StartService(IPEndPoint endPoint)
+    {
+      TcpListener listener = new TcpListener(endPoint);
+      listener.Start();
+      Console.WriteLine("web service stand-in: http://{0}/heatnet/service.asmx/SendHeatNet", endPoint);
+      new Thread(() =>
+      {
+        for (;;)
+        {
+          TcpClient client = listener.AcceptTcpClient();
+          new Thread(() => { try { ServeService(client); } catch (Exception) { } finally { client.Close(); } }) { IsBackground = true }.Start();
+        }
+      }) { IsBackground = true }.Start();
+    }
+
+    private static void ServeService(TcpClient client)
+    {
+      NetworkStream stream = client.GetStream();
+      string method, target, body;
+      Dictionary<string, string> headers;
+      if (!DeviceHost.ReadRequest(stream, out method, out target, out headers, out body)) return;
+
+      string path = target.Split('?')[0];
+      if (!path.EndsWith("/SendHeatNet", StringComparison.OrdinalIgnoreCase))
+      {
+        DeviceHost.Respond(stream, "404 Not Found", "text/html", "<html><body>404 Not Found</body></html>", string.Empty);
+        return;
+      }
+      string query = target.Contains('?') ? target.Substring(target.IndexOf('?') + 1) : string.Empty;
+      StringBuilder xml = new StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\"?><SendHeatNetResponse xmlns=\"http://www.maker.example/heatnet\">");
+      xml.AppendFormat("<method>{0}</method><path>{1}</path>", method, System.Security.SecurityElement.Escape(path));
+      xml.Append("<parameters>");
+      foreach (KeyValuePair<string, string> field in DeviceHost.ParseForm(query + (body.Length > 0 ? "&" + body : string.Empty)))
+        xml.AppendFormat("<parameter name=\"{0}\">{1}</parameter>", System.Security.SecurityElement.Escape(field.Key), System.Security.SecurityElement.Escape(field.Value));
+      xml.AppendFormat("</parameters><received>{0:yyyy-MM-ddTHH:mm:ss}</received><result>OK</result></SendHeatNetResponse>", DateTime.Now);
+      DeviceHost.Respond(stream, "200 OK", "text/xml", xml.ToString(), string.Empty);
+    }
+
+    #endregion
 
     private static SimulatedDevice ParseDevice(string text, NetworkSettings factory)
     {
@@ -285,7 +336,7 @@ namespace LORRIRIA.HeatNetOnline.Stubs
         return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("x2")));
     }
 
-    private static Dictionary<string, string> ParseForm(string body)
+    internal static Dictionary<string, string> ParseForm(string body)
     {
       Dictionary<string, string> form = new Dictionary<string, string>();
       foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
@@ -333,7 +384,7 @@ namespace LORRIRIA.HeatNetOnline.Stubs
       if (part.Length > 0) yield return part.ToString();
     }
 
-    private static void Respond(Stream stream, string status, string contentType, string body, string extraHeaders)
+    internal static void Respond(Stream stream, string status, string contentType, string body, string extraHeaders)
     {
       byte[] content = Encoding.UTF8.GetBytes(body);
       string head = string.Format("HTTP/1.1 {0}\r\nContent-Type: {1}\r\nContent-Length: {2}\r\nConnection: close\r\n{3}\r\n",
@@ -344,31 +395,25 @@ namespace LORRIRIA.HeatNetOnline.Stubs
       stream.Flush();
     }
 
-    private void ServeHttp(TcpClient client)
+    /// <summary>
+    /// Reads a request line, its headers and its body; a 100 Continue is sent when asked for.
+    /// </summary>
+    internal static bool ReadRequest(NetworkStream stream, out string method, out string target, out Dictionary<string, string> headers, out string body)
     {
-      NetworkStream stream = client.GetStream();
       string[] request = (ReadLine(stream) ?? string.Empty).Split(' ');
-      if (request.Length < 2) return;
-      Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+      method = target = body = string.Empty;
+      headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+      if (request.Length < 2) return false;
+      method = request[0];
+      target = request[1];
       string line;
       while (!string.IsNullOrEmpty(line = ReadLine(stream)))
       {
         int colon = line.IndexOf(':');
         if (colon > 0) headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
       }
-      string method = request[0], target = request[1];
 
-      string authorization;
-      headers.TryGetValue("Authorization", out authorization);
-      if (!Authorized(authorization, method))
-      {
-        string nonce = Guid.NewGuid().ToString("N");
-        Respond(stream, "401 Unauthorized", "text/html", "<html><body>401 Unauthorized</body></html>",
-          string.Format("WWW-Authenticate: Digest realm=\"{0}\", qop=\"auth\", nonce=\"{1}\"\r\n", Realm, nonce));
-        return;
-      }
-
-      string body = string.Empty, length;
+      string length;
       if (headers.TryGetValue("Content-Length", out length) && int.Parse(length) > 0)
       {
         if (headers.ContainsKey("Expect"))
@@ -381,6 +426,25 @@ namespace LORRIRIA.HeatNetOnline.Stubs
         while (read < content.Length && (n = stream.Read(content, read, content.Length - read)) > 0) read += n;
         body = Encoding.ASCII.GetString(content, 0, read);
       }
+      return true;
+    }
+
+    private void ServeHttp(TcpClient client)
+    {
+      NetworkStream stream = client.GetStream();
+      string method, target, body, authorization;
+      Dictionary<string, string> headers;
+      if (!ReadRequest(stream, out method, out target, out headers, out body)) return;
+
+      headers.TryGetValue("Authorization", out authorization);
+      if (!Authorized(authorization, method))
+      {
+        string nonce = Guid.NewGuid().ToString("N");
+        Respond(stream, "401 Unauthorized", "text/html", "<html><body>401 Unauthorized</body></html>",
+          string.Format("WWW-Authenticate: Digest realm=\"{0}\", qop=\"auth\", nonce=\"{1}\"\r\n", Realm, nonce));
+        return;
+      }
+
       string page = target.Split('?')[0].TrimStart('/');
       if (target.Contains('?')) body = target.Substring(target.IndexOf('?') + 1) + (body.Length > 0 ? "&" + body : string.Empty);
 

@@ -18,6 +18,7 @@ namespace LORRIRIA.Tests
   public sealed class StandIn : IDisposable
   {
     public const string Endpoint = "127.0.0.1:30797";
+    public const string ServiceUrl = "http://127.0.0.1:30798/heatnet/service.asmx/SendHeatNet";
     public const string MacA = "00:40:9D:52:10:0A";
     public const string MacB = "00:40:9D:52:10:0B";
 
@@ -41,7 +42,7 @@ namespace LORRIRIA.Tests
       string folder = Path.GetDirectoryName(typeof(StandIn).Assembly.Location);
       ProcessStartInfo start = new ProcessStartInfo("mono")
       {
-        Arguments = string.Format("\"{0}\" --endpoint {1} --factory 127.0.0.100,255.0.0.0,127.0.0.1 {2}",
+        Arguments = string.Format("\"{0}\" --endpoint {1} --factory 127.0.0.100,255.0.0.0,127.0.0.1 --service 127.0.0.1:30798 {2}",
           Path.Combine(folder, "DeviceStub.exe"), Endpoint, string.Join(" ", Devices.Select(d => "--device " + d))),
         UseShellExecute = false,
         RedirectStandardOutput = true,

@@ -115,8 +115,12 @@ namespace LORRIRIA.Tests
           foreach (T form in Application.OpenForms.OfType<T>().ToList())
           {
             if (!form.Visible || !m_seen.Add(form)) continue;
-            try { action(form); }
-            catch (Exception ex) { Error = ex; form.Close(); }
+            T dialog = form;
+            dialog.BeginInvoke(new Action(() =>
+            {
+              try { action(dialog); }
+              catch (Exception ex) { Error = ex; dialog.Close(); }
+            }));
           }
         };
         m_timer.Start();
