@@ -121,7 +121,7 @@ namespace LORRIRIA.Tests
           Assert.True(Ui.WaitUntil(() => Ui.Find<DevExpress.XtraEditors.PanelControl>(form, "m_timeZonePanel").Enabled));
           Assert.Equal("(None)", zone.Text);
 
-          Ui.Field<ToolStripMenuItem>(form, "m_refreshDevicesMenuItem").PerformClick();
+          Ui.Menu(form, "m_refreshDevicesMenuItem");
           Assert.Empty(tree.Nodes);
           Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(StandIn.MacA) && tree.Nodes.ContainsKey(StandIn.MacB)));
           form.Close();

@@ -32,11 +32,6 @@ namespace LORRIRIA.Tests
       });
     }
 
-    private static void Click(MainForm form, string item)
-    {
-      Ui.Field<ToolStripMenuItem>(form, item).PerformClick();
-    }
-
     private static Func<bool> ListedAt(TreeView tree, string mac, string ip)
     {
       return () => tree.Nodes.ContainsKey(mac) && tree.Nodes[mac].Text == "Device - " + ip;
@@ -64,7 +59,7 @@ namespace LORRIRIA.Tests
           d.FormClosed += delegate { modified = d.DeviceModified; };
           Ui.Find<SimpleButton>(d, "m_okButton").PerformClick();
         }))
-          Click(form, "m_changeNetworkSettingsMenuItem");
+          Ui.Menu(form, "m_changeNetworkSettingsMenuItem");
         Assert.True(modified);
         Assert.True(Ui.WaitUntil(ListedAt(tree, mac, "127.0.0.31"), 20), "listed at the new address");
       });
@@ -80,7 +75,7 @@ namespace LORRIRIA.Tests
         using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
         using (var dialog = new Ui.OnDialog<RestoreNetworkDefaultsDialog>(d => d.FormClosed += delegate { result = d.DialogResult; }))
         {
-          Click(form, "m_restoreNetworkSettingsMenuItem");
+          Ui.Menu(form, "m_restoreNetworkSettingsMenuItem");
           Assert.Equal(new[] { "Restore Network Settings?" }, boxes.Texts);
         }
         Assert.Equal(DialogResult.OK, result);
@@ -100,7 +95,7 @@ namespace LORRIRIA.Tests
         using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
         using (var dialog = new Ui.OnDialog<ResetDialog>(d => { }))
         {
-          Click(form, "m_resetMenuItem");
+          Ui.Menu(form, "m_resetMenuItem");
           Assert.Equal(new[] { "Reset Device?" }, boxes.Texts);
           Assert.Equal(1, dialog.Count);
         }
@@ -134,7 +129,7 @@ namespace LORRIRIA.Tests
           d.FormClosing += delegate { status = Ui.Field<ToolStripStatusLabel>(d, "m_statusLabel").Text; };
           Ui.Find<SimpleButton>(d, "m_updateButton").PerformClick();
         }))
-          Click(form, "m_updateFirmwareMenuItem");
+          Ui.Menu(form, "m_updateFirmwareMenuItem");
         Assert.Equal("Update Complete", status);
         Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(mac), 20), "listed again");
       });
@@ -189,7 +184,7 @@ namespace LORRIRIA.Tests
           Assert.Equal("80 (8080 external)", Ui.Find<LabelControl>(d, "m_portLabelValue").Text);
           d.Close();
         }))
-          Click(form, "m_deviceInfoMenuItem");
+          Ui.Menu(form, "m_deviceInfoMenuItem");
       });
     }
 
@@ -227,7 +222,7 @@ namespace LORRIRIA.Tests
           Assert.Equal(string.Empty, memo.Text);
           Ui.Find<SimpleButton>(d, "m_closeButton").PerformClick();
         }))
-          Click(form, "m_statusMonitorMenuItem");
+          Ui.Menu(form, "m_statusMonitorMenuItem");
       });
     }
 
@@ -243,7 +238,7 @@ namespace LORRIRIA.Tests
           Assert.Contains("\n    <register address=\"40001\"", memo.Text.Replace("\r", ""));
           d.Close();
         }))
-          Click(form, "m_modbusDataMenuItem");
+          Ui.Menu(form, "m_modbusDataMenuItem");
       });
       Ui.Run(() =>
       {

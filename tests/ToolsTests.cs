@@ -32,11 +32,6 @@ namespace LORRIRIA.Tests
       });
     }
 
-    private static void Click(MainForm form, string item)
-    {
-      Ui.Field<ToolStripMenuItem>(form, item).PerformClick();
-    }
-
     [Fact]
     public void ServerTestShowsTheServiceReplyOrTheError()
     {
@@ -65,7 +60,7 @@ namespace LORRIRIA.Tests
           Assert.Contains("URI", status.Text, StringComparison.OrdinalIgnoreCase);
           d.Close();
         }))
-          Click(form, "m_serverTestMenuItem");
+          Ui.Menu(form, "m_serverTestMenuItem");
       });
     }
 
@@ -84,7 +79,7 @@ namespace LORRIRIA.Tests
               Ui.Find<SimpleButton>(d, "m_okButton").PerformClick();
               d.Close();
             }))
-              Click(form, "m_pingMenuItem");
+              Ui.Menu(form, "m_pingMenuItem");
             Assert.Equal(new[] { address == "0.0.0.1" ? "No Response Received" : "Response Received" }, boxes.Texts);
           }
         }
@@ -108,7 +103,7 @@ namespace LORRIRIA.Tests
           Assert.Equal(names, tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToList());
           d.Close();
         }))
-          Click(form, "m_networkInfoMenuItem");
+          Ui.Menu(form, "m_networkInfoMenuItem");
       });
     }
 
@@ -127,7 +122,7 @@ namespace LORRIRIA.Tests
           Assert.Equal("Commission Request", d.Text);
           d.Close();
         }))
-          Click(form, "m_commissionTextMenuItem");
+          Ui.Menu(form, "m_commissionTextMenuItem");
         Assert.Contains("ID: 00409D52100A", text);
         Assert.Contains("IP Address: 127.0.0.10", text);
         Assert.Contains("Subnet Mask: 255.0.0.0", text);
@@ -153,7 +148,7 @@ namespace LORRIRIA.Tests
 
         var watcher = Ui.Field<DeviceWatcher>(form, "m_deviceWatcher");
         Assert.NotEmpty(Ui.Field<ICollection>(watcher, "m_searchThreads").Cast<object>());
-        Click(form, "m_exitMenuItem");
+        Ui.Menu(form, "m_exitMenuItem");
         Assert.True(form.IsDisposed || !form.Visible);
         Assert.Empty(Ui.Field<ICollection>(watcher, "m_searchThreads").Cast<object>());
       });

@@ -56,6 +56,14 @@ namespace LORRIRIA.Tests
       typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
     }
 
+    /// <summary>
+    /// Clicks a menu item of a form, as a user picks it from the menu.
+    /// </summary>
+    public static void Menu(Form form, string item)
+    {
+      Field<ToolStripMenuItem>(form, item).PerformClick();
+    }
+
     public static T Field<T>(object owner, string name)
     {
       for (Type type = owner.GetType(); type != null; type = type.BaseType)
