@@ -158,6 +158,24 @@ namespace LORRIRIA.Tests
           Assert.True(edit.EditEnabled);
           edit.DSTTimeMode = DeviceTimeZoneInfo.DSTTimeMode.Fixed;
           Assert.True(Ui.Find<MonthDayTimeEdit>(edit, "m_fixedStartTimeEdit").Visible);
+          edit.ZoneOffset = -28800;
+          edit.DSTStartTime = "01/04 00:00:00";
+          edit.DSTEndTime = "01/10 00:00:00";
+          save.PerformClick();
+          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          zones.SelectedIndex = 0;
+          Press(page, "m_refreshButton");
+          Assert.True(Ui.WaitUntil(() => zones.Text == "Custom" && !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          Assert.Equal("True,-28800,Fixed,3600,01/04 00:00:00,01/10 00:00:00", edit.Value);
+
+          zones.SelectedIndex = eastern;
+          Ui.Click(Ui.Find<LabelControl>(page, "m_timeZoneEditLabel"));
+          edit.ZoneOffset = -27000;
+          save.PerformClick();
+          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          Assert.Equal("Custom", zones.Text);
+          Assert.Equal(-27000, edit.ZoneOffset);
+          Assert.Equal(DeviceTimeZoneInfo.DSTTimeMode.Floating, edit.DSTTimeMode);
 
           Press(page, "m_defaultsButton");
           Assert.Equal("(None)", zones.Text);

@@ -257,13 +257,16 @@ namespace LORRIRIA.Tests
       {
         using (var form = new Form())
         {
-          var editor = new MACAddressEditor();
+          var editor = new MACAddressEditor { Width = 200 };
           int changes = 0;
           form.Controls.Add(editor);
           form.Show();
           editor.Value = MACAddress.Parse(StandIn.MacA);
           editor.ValueChanged += delegate { changes++; };
-          var last = editor.Controls.OfType<TextBox>().Single(t => (string)t.Tag == "5");
+          var boxes = editor.Controls.OfType<TextBox>().ToList();
+          Assert.Equal("00:40:9D:52:10:0A", string.Join(":", boxes.OrderBy(t => t.Left).Select(t => t.Text)));
+          Assert.True(boxes.All(t => t.Width > 0 && t.Right <= editor.ClientSize.Width), "boxes cut off at width " + editor.Width);
+          var last = boxes.Single(t => (string)t.Tag == "5");
           Assert.Equal("0A", last.Text);
           last.Text = "7F";
           Assert.Equal("00:40:9D:52:10:7F", editor.Value.ToString());

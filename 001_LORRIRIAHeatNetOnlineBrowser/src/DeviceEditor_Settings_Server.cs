@@ -594,20 +594,31 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
                     // Determine if the time zone settings have changed.
 
-                    if ( !m_values[m_timeZoneComboBoxEdit.Name].Equals( m_timeZoneComboBoxEdit.EditValue ) )
+                    if ( !m_values[m_timeZoneComboBoxEdit.Name].Equals( m_timeZoneComboBoxEdit.EditValue ) ||
+                        !m_values[m_timeZoneEdit.Name].Equals( m_timeZoneEdit.Value ) )
                     {
                         // Set the time zone value.
 
                         DeviceTimeZoneInfo timeZone = null;
-                        // Time zone fields are added to the query only when the combo value
-                        // differs from the value cached at the last read. Otherwise the device
-                        // receives just ts and commissioned.
+                        // Time zone fields are added to the query only when the combo value or the
+                        // editor's values differ from those cached at the last read. Otherwise the
+                        // device receives just ts and commissioned.
                         TimeZoneComboItem timeZoneItem = ( m_timeZoneComboBoxEdit.SelectedItem as TimeZoneComboItem );
                         if ( timeZoneItem != null ) timeZone = timeZoneItem.Info;
-                        // Both the "(None)" and "Custom" items have a null Info. Either choice
-                        // therefore writes a disabled zone with zero offsets and empty DST start
-                        // and end times.
-                        if ( timeZone == null )
+                        // "Custom" writes what the editor holds. "(None)" has a null Info and
+                        // writes a disabled zone with zero offsets and empty DST start and end
+                        // times.
+                        if ( ( timeZoneItem != null ) && ( timeZoneItem.Kind == TimeZoneComboItem.ZoneKind.Custom ) )
+                        {
+                            queryString.AppendFormat( @"&time.zone.enabled={0}", m_timeZoneEdit.ZoneEnabled ? 1 : 0 );
+                            queryString.AppendFormat( @"&time.zone.offset={0}", m_timeZoneEdit.ZoneOffset );
+                            queryString.AppendFormat( @"&time.dst.enabled={0}", m_timeZoneEdit.DSTEnabled ? 1 : 0 );
+                            queryString.AppendFormat( @"&time.dst.mode={0}", (byte)m_timeZoneEdit.DSTTimeMode );
+                            queryString.AppendFormat( @"&time.dst.offset={0}", m_timeZoneEdit.DSTOffset );
+                            queryString.AppendFormat( @"&time.dst.start={0}", m_timeZoneEdit.DSTStartTime );
+                            queryString.AppendFormat( @"&time.dst.end={0}", m_timeZoneEdit.DSTEndTime );
+                        }
+                        else if ( timeZone == null )
                         {
                             queryString.Append( @"&time.zone.enabled=0" );
                             queryString.AppendFormat( @"&time.zone.offset=0" );

@@ -294,6 +294,9 @@ namespace LORRIRIA.HeatNetOnline
     /// </summary>
     private void UpdateSize()
     {
+      // return if the controls are not created
+      if (!m_controlsCreated) return;
+
       // get the size
       Size size = CalculateSize();
 

@@ -9,21 +9,26 @@ namespace LORRIRIA.Tests
 {
   /// <summary>
   /// Runs form code on its own thread with a message loop, as the program does, and drives it as
-  /// a user would: controls found by name, message boxes answered.
+  /// a user would: controls found by name, message boxes answered. An exception that reaches the
+  /// message loop fails the test.
   /// </summary>
   public static class Ui
   {
     public static void Run(Action action)
     {
       Exception error = null;
+      ThreadExceptionEventHandler unhandled = (sender, e) => error = error ?? e.Exception;
       Thread thread = new Thread(() =>
       {
         try { action(); }
         catch (Exception ex) { error = ex; }
       });
       thread.SetApartmentState(ApartmentState.STA);
+      Application.ThreadException += unhandled;
       thread.Start();
-      if (!thread.Join(TimeSpan.FromMinutes(4))) throw new TimeoutException("UI thread did not finish");
+      bool finished = thread.Join(TimeSpan.FromMinutes(4));
+      Application.ThreadException -= unhandled;
+      if (!finished) throw new TimeoutException("UI thread did not finish");
       if (error != null) throw new Exception("UI failure: " + error.Message, error);
     }
 
