@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Starts the program against two stand-in devices (see README): sets up the run network (as root,
 # a veth pair hn0/hn1 with 127.77.0.1/24 on hn0, all traffic on loopback), points the program's
-# factory network into it, starts the device stand-in and the program under Xvfb.
+# factory network into it, starts the device stand-in and the program under Xvfb, with Liberation
+# Sans for the forms' "Microsoft Sans Serif" (stubs/fonts.conf).
 # Build first with the README's build-and-test command.
 set -euo pipefail
 cd "$(dirname "$0")/.."
@@ -22,6 +23,7 @@ sed -i -e 's|key="DeviceWebServer.DefaultIPAddress" value="[^"]*"|key="DeviceWeb
        "$program/HeatNetOnlineBrowser.exe.config"
 
 export ADDP_STUB_ENDPOINT="${ADDP_STUB_ENDPOINT:-127.0.0.1:30718}"
+export FONTCONFIG_FILE="$PWD/stubs/fonts.conf"
 mono "$stub/DeviceStub.exe" --factory 127.77.0.100,255.255.255.0,127.77.0.1 \
   --device ip=127.77.0.10,mask=255.255.255.0,gateway=127.77.0.1,mac=00:40:9D:52:00:0A,model=A,version=2.05-b,build=1234 \
   --device ip=127.77.0.11,mask=255.255.255.0,gateway=127.77.0.1,mac=00:40:9D:52:00:0B,model=B,version=3.10-c,build=2001,external=8080 \

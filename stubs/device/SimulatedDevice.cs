@@ -58,9 +58,7 @@ namespace LORRIRIA.HeatNetOnline.Stubs
       Build = build;
       ProductID = productID;
       ExternalPort = externalPort;
-      Name = string.Format("HeatNet {0}", MACAddress.ToString("DID"));
-
-      m_user["name"] = Name;
+      m_user["name"] = string.Format("HeatNet {0}", MACAddress.ToString("DID"));
       m_user["dns1"] = "0.0.0.0";
       m_user["dns2"] = "0.0.0.0";
       if (Model == 'B')
@@ -95,7 +93,10 @@ namespace LORRIRIA.HeatNetOnline.Stubs
     public string Build { get; private set; }
     public ushort ProductID { get; private set; }
     public ushort ExternalPort { get; private set; }
-    public string Name { get; private set; }
+    public string Name
+    {
+      get { lock (m_lock) return m_user["name"]; }
+    }
 
     public string ProductName
     {
