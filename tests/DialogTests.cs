@@ -98,6 +98,7 @@ namespace LORRIRIA.Tests
           Ui.Menu(form, "m_resetMenuItem");
           Assert.Equal(new[] { "Reset Device?" }, boxes.Texts);
           Assert.Equal(1, dialog.Count);
+          Assert.False(tree.Nodes.ContainsKey(mac), "dropped after the reset");
         }
         Assert.True(Ui.WaitUntil(ListedAt(tree, mac, "127.0.0.23"), 20), "listed again");
       });
@@ -131,6 +132,7 @@ namespace LORRIRIA.Tests
         }))
           Ui.Menu(form, "m_updateFirmwareMenuItem");
         Assert.Equal("Update Complete", status);
+        Assert.False(tree.Nodes.ContainsKey(mac), "dropped after the update");
         Assert.True(Ui.WaitUntil(() => tree.Nodes.ContainsKey(mac), 20), "listed again");
       });
       Assert.Contains("update: new firmware image.bin written to flash", StandIn.Console("127.0.0.24"));

@@ -134,7 +134,16 @@ namespace LORRIRIA.Tests
           var commissioned = Ui.Find<CheckEdit>(page, "m_commissionedCheckEdit");
           var save = Ui.Find<SimpleButton>(page, "m_saveButton");
           var edit = Ui.Find<TimeZoneEdit>(page, "m_timeZoneEdit");
-          Assert.True(Ui.WaitUntil(() => Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          var panel = Ui.Find<PanelControl>(page, "m_timeZonePanel");
+          Action saveAndReadBack = () =>
+          {
+            save.PerformClick();
+            Assert.True(Ui.WaitUntil(() => !save.Enabled && panel.Enabled));
+            zones.SelectedIndex = 0;
+            Press(page, "m_refreshButton");
+            Assert.True(Ui.WaitUntil(() => zones.Text != "(None)" && !save.Enabled && panel.Enabled), "read back");
+          };
+          Assert.True(Ui.WaitUntil(() => panel.Enabled));
           Assert.Equal("(None)", zones.Items[0].ToString());
           Assert.Equal("Custom", zones.Items[zones.Items.Count - 1].ToString());
           Assert.Equal(TimeZoneInfo.GetSystemTimeZones().Count + 2, zones.Items.Count);
@@ -145,11 +154,11 @@ namespace LORRIRIA.Tests
           Assert.Equal(DeviceTimeZoneInfo.DSTTimeMode.Floating, edit.DSTTimeMode);
           Assert.True(Ui.Find<MonthWeekDayTimeEdit>(edit, "m_floatingStartTimeEdit").Visible);
           Assert.False(Ui.Find<MonthDayTimeEdit>(edit, "m_fixedStartTimeEdit").Visible);
+          string easternValues = edit.Value;
           commissioned.Checked = true;
-          save.PerformClick();
-          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          saveAndReadBack();
           Assert.True(commissioned.Checked);
-          Assert.Equal(-18000, edit.ZoneOffset);
+          Assert.Equal(easternValues, edit.Value);
           Assert.True(Ui.Find<LabelControl>(page, "m_timeZoneEditLabel").Visible);
           Assert.False(edit.EditEnabled);
 
@@ -161,18 +170,14 @@ namespace LORRIRIA.Tests
           edit.ZoneOffset = -28800;
           edit.DSTStartTime = "01/04 00:00:00";
           edit.DSTEndTime = "01/10 00:00:00";
-          save.PerformClick();
-          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
-          zones.SelectedIndex = 0;
-          Press(page, "m_refreshButton");
-          Assert.True(Ui.WaitUntil(() => zones.Text == "Custom" && !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          saveAndReadBack();
+          Assert.Equal("Custom", zones.Text);
           Assert.Equal("True,-28800,Fixed,3600,01/04 00:00:00,01/10 00:00:00", edit.Value);
 
           zones.SelectedIndex = eastern;
           Ui.Click(Ui.Find<LabelControl>(page, "m_timeZoneEditLabel"));
           edit.ZoneOffset = -27000;
-          save.PerformClick();
-          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          saveAndReadBack();
           Assert.Equal("Custom", zones.Text);
           Assert.Equal(-27000, edit.ZoneOffset);
           Assert.Equal(DeviceTimeZoneInfo.DSTTimeMode.Floating, edit.DSTTimeMode);
@@ -180,7 +185,7 @@ namespace LORRIRIA.Tests
           Press(page, "m_defaultsButton");
           Assert.Equal("(None)", zones.Text);
           save.PerformClick();
-          Assert.True(Ui.WaitUntil(() => !save.Enabled && Ui.Find<PanelControl>(page, "m_timeZonePanel").Enabled));
+          Assert.True(Ui.WaitUntil(() => !save.Enabled && panel.Enabled));
           Assert.Equal("(None)", zones.Text);
           form.Close();
         }

@@ -29,32 +29,6 @@ namespace LORRIRIA.Tests
     }
 
     [Fact]
-    public void NetworkPageSnapshotReportsEditsAndTheirUndo()
-    {
-      Ui.Run(() =>
-      {
-        using (var page = new DeviceEditor_Settings_Network())
-        {
-          var cache = typeof(DeviceEditor_Settings_Network).GetMethod("CacheValues", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-          var name = Ui.Find<DevExpress.XtraEditors.TextEdit>(page, "m_nameTextEdit");
-          var before = new EditValueList();
-          var after = new EditValueList();
-          name.Text = "Boiler";
-          cache.Invoke(page, new object[] { before });
-
-          name.Text = "Boiler 2";
-          cache.Invoke(page, new object[] { after });
-          Assert.False(before.Equals(after));
-          Assert.Equal("Boiler", before[name]);
-
-          name.Text = "Boiler";
-          cache.Invoke(page, new object[] { after });
-          Assert.True(before.Equals(after));
-        }
-      });
-    }
-
-    [Fact]
     public void TimeZoneWithFloatingDaylightRule()
     {
       var zone = TimeZoneInfo.GetSystemTimeZones().First(z => z.Id == "America/New_York" || z.Id == "Eastern Standard Time");

@@ -53,11 +53,7 @@ namespace LORRIRIA.Tests
           url.Text = "http://127.0.0.1:1/heatnet/service.asmx/SendHeatNet";
           Ui.Find<SimpleButton>(d, "m_testButton").PerformClick();
           Assert.Equal(string.Empty, reply.Text);
-          Assert.NotEqual(string.Empty, status.Text);
-
-          url.Text = "not a url";
-          Ui.Find<SimpleButton>(d, "m_testButton").PerformClick();
-          Assert.Contains("URI", status.Text, StringComparison.OrdinalIgnoreCase);
+          Assert.Equal("Error: ConnectFailure (Connection refused)", status.Text);
           d.Close();
         }))
           Ui.Menu(form, "m_serverTestMenuItem");

@@ -11,18 +11,6 @@ namespace LORRIRIA.HeatNetOnline.Browser
 		private const int MAPI_LOGON_UI = 0x00000001;
 		private const int MAPI_DIALOG = 0x00000008;
 
-		private static readonly string[] ErrorMessages =
-		{
-			"OK", "User aborted.", "General MAPI failure.", "MAPI login failure.", "Disk full.",
-			"Insufficient memory.", "Access denied.", "-unknown-", "Too many sessions.",
-			"Too many files were specified.", "Too many recipients were specified.",
-			"A specified attachment was not found.", "Attachment open failure.",
-			"Attachment write failure.", "Unknown recipient.", "Bad recipient type.", "No messages.",
-			"Invalid message.", "Text too large.", "Invalid session.", "Type not supported.",
-			"A recipient was specified ambiguously.", "Message in use.", "Network failure.",
-			"Invalid edit fields.", "Invalid recipients.", "Not supported."
-		};
-
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
 		private class MapiMessage
 		{
@@ -53,7 +41,6 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 		public string GetErrorMessage(int code)
 		{
-			if (code >= 0 && code < ErrorMessages.Length) return ErrorMessages[code];
 			return string.Format("MAPI error {0}.", code);
 		}
 	}

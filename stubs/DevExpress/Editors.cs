@@ -12,25 +12,23 @@ using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors.Controls
 {
-  public enum ButtonPredefines { Combo, Ellipsis, Glyph }
+  public enum ButtonPredefines { Combo }
 
-  public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+  public enum TextEditStyles { Standard, DisableTextEditor }
 
-  public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+  public enum BorderStyles { Default, NoBorder, Style3D }
 
   public class EditorButton
   {
-    public EditorButton() : this(ButtonPredefines.Combo) { }
+    public EditorButton() { }
 
-    public EditorButton(ButtonPredefines kind) { Kind = kind; }
-
-    public ButtonPredefines Kind { get; set; }
+    public EditorButton(ButtonPredefines kind) { }
   }
 }
 
 namespace DevExpress.XtraEditors.Mask
 {
-  public enum MaskType { None, Simple, RegEx, Numeric, DateTime }
+  public enum MaskType { None, Simple, RegEx }
 
   public class MaskProperties
   {
@@ -127,11 +125,11 @@ namespace DevExpress.XtraEditors
 
   public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
-  public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightCenter, TopCenter, BottomCenter }
+  public enum ImageAlignToText { None, LeftCenter }
 
-  public enum LineLocation { Default, Top, Bottom, Left, Right, Center }
+  public enum LineLocation { Default, Top }
 
-  public enum ImageLocation { Default, MiddleCenter, MiddleLeft, MiddleRight, TopCenter, BottomCenter }
+  public enum ImageLocation { Default, MiddleCenter }
 
   public class XtraForm : Form { }
 
@@ -449,17 +447,7 @@ namespace DevExpress.XtraTab
 {
   public class XtraTabPage : TabPage { }
 
-  public class TabPageChangingEventArgs : CancelEventArgs
-  {
-    public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page)
-    {
-      PrevPage = prevPage;
-      Page = page;
-    }
-
-    public XtraTabPage PrevPage { get; private set; }
-    public XtraTabPage Page { get; private set; }
-  }
+  public class TabPageChangingEventArgs : CancelEventArgs { }
 
   public delegate void TabPageChangingEventHandler(object sender, TabPageChangingEventArgs e);
 
@@ -493,7 +481,7 @@ namespace DevExpress.XtraTab
       try
       {
         if (e.Cancel || SelectedPageChanging == null || m_leaving == null || m_leaving == e.TabPage) return;
-        TabPageChangingEventArgs args = new TabPageChangingEventArgs(m_leaving, e.TabPage as XtraTabPage);
+        TabPageChangingEventArgs args = new TabPageChangingEventArgs();
         SelectedPageChanging(this, args);
         e.Cancel = args.Cancel;
       }

@@ -52,11 +52,11 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.Utils
 {
-  public enum HorzAlignment { Default, Near, Center, Far }
+  public enum HorzAlignment { Default, Center }
 
-  public enum VertAlignment { Default, Top, Center, Bottom }
+  public enum VertAlignment { Default, Center }
 
-  public enum FormatType { None, Numeric, DateTime, Custom }
+  public enum FormatType { None, Numeric }
 
   public class FormatInfo
   {
