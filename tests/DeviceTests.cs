@@ -56,6 +56,31 @@ namespace LORRIRIA.Tests
     }
 
     [Fact]
+    public void WatcherResetFindsEveryVendorsDevicesAgainAndStopsWhilePaused()
+    {
+      var found = new ConcurrentQueue<Device>();
+      Func<string, int> count = mac => found.Count(d => d.MACAddress.ToString() == mac);
+      var watcher = NewWatcher();
+      watcher.DeviceFound += (s, e) => found.Enqueue(e.Device);
+      watcher.Start();
+      try
+      {
+        Assert.True(Eventually(() => count(StandIn.MacA) == 1 && count(StandIn.MacB) == 1, 10));
+        watcher.Pause();
+        Thread.Sleep(1000);
+        watcher.Reset();
+        watcher.Resume();
+        Assert.True(Eventually(() => count(StandIn.MacA) == 2 && count(StandIn.MacB) == 2, 15), "found again for both vendors");
+        watcher.Pause();
+        Thread.Sleep(1000);
+        var stopping = System.Diagnostics.Stopwatch.StartNew();
+        watcher.Stop();
+        Assert.True(stopping.ElapsedMilliseconds < 900, "stopped while paused in " + stopping.ElapsedMilliseconds + " ms");
+      }
+      finally { watcher.Stop(); }
+    }
+
+    [Fact]
     public void WatcherReportsANetworkChange()
     {
       var changed = new ConcurrentQueue<Device>();

@@ -41,6 +41,10 @@ namespace LORRIRIA.Tests
       Assert.Equal("1234", device.Build);
       Assert.Equal(DeviceInfoFlags.Version, device.DeviceInfoFlags & DeviceInfoFlags.Version);
 
+      var noRevision = new Device(0x44564B54, Device.AddpVendorGuid_R2, Info("1\x1f" + "1\x1f" + "7\x1f" + "2\x1f" + "5\x1f" + "\x1f" + "1234"));
+      Assert.Equal("2.05", noRevision.Version);
+      Assert.Equal("1234", noRevision.Build);
+
       var other = new Device(0x44564B54, Device.AddpVendorGuid_R2, Info("2\x1f" + "0\x1f" + "7\x1f" + "2\x1f" + "5\x1f" + "b\x1f" + "1234"));
       Assert.Equal(DeviceModel.Invalid, other.DeviceModel);
       Assert.Equal(string.Empty, other.Version);
@@ -134,6 +138,7 @@ namespace LORRIRIA.Tests
       Assert.Equal(IPv4AddressClass.B, IPv4Helper.GetClass(IPAddress.Parse("172.16.0.1")));
       Assert.Equal(IPv4AddressClass.C, IPv4Helper.GetClass(IPAddress.Parse("192.168.0.1")));
       Assert.Equal(IPAddress.Parse("255.255.0.0"), IPv4Helper.GetClassMask(IPv4AddressClass.B));
+      Assert.True(IPv4Helper.IsMulticast(IPAddress.Parse("224.0.0.1")));
     }
 
     [Fact]

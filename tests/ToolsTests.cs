@@ -71,7 +71,10 @@ namespace LORRIRIA.Tests
           {
             using (var dialog = new Ui.OnDialog<PingDialog>(d =>
             {
-              Ui.Find<IPv4AddressEdit>(d, "m_ipAddressEditor").Value = IPAddress.Parse(address);
+              var editor = Ui.Find<IPv4AddressEdit>(d, "m_ipAddressEditor");
+              editor.Controls.OfType<TextBox>().Single(t => (string)t.Tag == "0").Text = "a1";
+              Assert.Equal(0, editor.Value.GetAddressBytes()[0]);
+              editor.Value = IPAddress.Parse(address);
               Ui.Find<SimpleButton>(d, "m_okButton").PerformClick();
               d.Close();
             }))
@@ -219,6 +222,11 @@ namespace LORRIRIA.Tests
       });
     }
 
+    private static void Raise(Control control, string method, EventArgs e)
+    {
+      typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { e });
+    }
+
     [Fact]
     public void IntegerUpDownStepsWithinItsRange()
     {
@@ -241,6 +249,22 @@ namespace LORRIRIA.Tests
           Assert.Equal(0, upDown.Value);
           Assert.Equal(3, changes);
           Assert.Throws<InvalidOperationException>(() => upDown.Value = 3);
+
+          var text = upDown.Controls.OfType<TextBox>().Single();
+          text.Text = "7";
+          Raise(text, "OnLeave", EventArgs.Empty);
+          Assert.Equal(2, upDown.Value);
+          Assert.Equal("2", text.Text);
+          Assert.Equal(4, changes);
+          upDown.Maximum = 1;
+          Assert.Equal("1", text.Text);
+          upDown.Minimum = 2;
+          Assert.Equal(2, upDown.Value);
+          Assert.Equal("2", text.Text);
+          Assert.Equal(6, changes);
+          var backspace = new KeyPressEventArgs('\b');
+          Raise(text, "OnKeyPress", backspace);
+          Assert.False(backspace.Handled);
           form.Close();
         }
       });
@@ -264,6 +288,8 @@ namespace LORRIRIA.Tests
           Assert.True(boxes.All(t => t.Width > 0 && t.Right <= editor.ClientSize.Width), "boxes cut off at width " + editor.Width);
           var last = boxes.Single(t => (string)t.Tag == "5");
           Assert.Equal("0A", last.Text);
+          last.Text = "G1";
+          Assert.Equal("00:40:9D:52:10:00", editor.Value.ToString());
           last.Text = "7F";
           Assert.Equal("00:40:9D:52:10:7F", editor.Value.ToString());
           Assert.True(changes > 0);

@@ -125,9 +125,9 @@ namespace LORRIRIA.HeatNetOnline
 
 				if (!string.IsNullOrEmpty(cleanData))
 				{
-					// Fields are separated by 0x1F. Empty fields are removed, which shifts every
-					// later field down one index.
-					string[] fields = cleanData.Split(new char[] { '\x1f' }, StringSplitOptions.RemoveEmptyEntries);
+					// Fields are separated by 0x1F. Empty fields are kept, so an empty revision
+					// leaves every later field at its own index.
+					string[] fields = cleanData.Split(new char[] { '\x1f' }, StringSplitOptions.None);
 
 					if (fields.Length < 1) return requestedFieldsLoaded;
 

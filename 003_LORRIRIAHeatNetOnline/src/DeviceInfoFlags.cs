@@ -12,6 +12,6 @@ namespace LORRIRIA.HeatNetOnline
 		VersionRevision		= 1 << 3,
 		VersionBuild		= 1 << 4,
 		Version				= VersionMajor | VersionMinor | VersionRevision | VersionBuild,
-		All					= VersionRevision | VersionBuild,
+		All					= ProductID | Version,
 	}
 }

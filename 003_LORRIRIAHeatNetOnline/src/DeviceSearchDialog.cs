@@ -25,6 +25,7 @@ namespace LORRIRIA.HeatNetOnline
 		/// whether a search is running.
 		/// </summary>
 		private ThreadSafeFlag m_searching = new ThreadSafeFlag(false);
+		private int m_searchThreadCount = 0;
 		private List<SearchThreadInfo> m_searchThreads = new List<SearchThreadInfo>(10);
 		private AddpDeviceInfo? m_selectedDevice = null;
 
@@ -212,6 +213,7 @@ namespace LORRIRIA.HeatNetOnline
 			DateTime markTime = DateTime.Now;
 			TimeSpan timeSpan = TimeSpan.Zero;
 			AddpDeviceInfo info;
+			Interlocked.Increment(ref m_searchThreadCount);
 
 			try
 			{
@@ -263,11 +265,13 @@ namespace LORRIRIA.HeatNetOnline
 				ControlHelper.TryInvoke(this, setStatusText, e.Message);
 			}
 
-			// Every catch falls through to here, so the client's search is stopped and the flag
-			// cleared on every exit path.
+			// Every catch falls through to here, so the client's search is stopped and closed on
+			// every exit path; the last thread to end clears the flag.
 			client.StopSearch();
-			
-			m_searching.Clear();
+			client.Close();
+			mre.Dispose();
+
+			if (Interlocked.Decrement(ref m_searchThreadCount) == 0) m_searching.Clear();
 			ControlHelper.TryInvoke(this, setStatusProgress, int.MinValue);
 			ControlHelper.TryInvoke(this, updateInterface);
 		}

@@ -100,7 +100,7 @@ namespace LORRIRIA.HeatNetOnline
     }
     private List<SearchThreadInfo> m_searchThreads = new List<SearchThreadInfo>(10);
     private object m_searchLock = new object();
-    private ThreadSafeFlag m_reset = new ThreadSafeFlag(false);
+    private int m_resetCount = 0;
     private ThreadSafeFlag m_pause = new ThreadSafeFlag(false);
 
     // Events
@@ -184,6 +184,7 @@ namespace LORRIRIA.HeatNetOnline
       Dictionary<MACAddress, DeviceInfo> deviceList = new Dictionary<MACAddress, DeviceInfo>();
       StopWatchTimer searchTimer = new StopWatchTimer();
       searchTimer.Start();
+      int resetCount = Volatile.Read(ref m_resetCount);
 
       addpClient.Open(vendorID, vendorGuid);
 
@@ -193,16 +194,19 @@ namespace LORRIRIA.HeatNetOnline
         try
         {
           // While paused, the loop holds here without searching, so neither found nor lost events
-          // fire.
+          // fire; a cancellation still ends the thread.
           while (m_pause.Value == true)
+          {
+            token.ThrowIfCancellationRequested();
             Thread.Sleep(250);
+          }
 
           // A reset forgets every known device, so the next pass reports each responding one as
-          // found again.
-          if (m_reset.Value)
+          // found again. Each vendor's thread notices the reset on its own.
+          if (resetCount != Volatile.Read(ref m_resetCount))
           {
             deviceList.Clear();
-            m_reset.Clear();
+            resetCount = Volatile.Read(ref m_resetCount);
           }
 
           // Holds only the MACs that answer in this pass; used below to tell responders from
@@ -293,9 +297,17 @@ namespace LORRIRIA.HeatNetOnline
         }
         catch (Exception)
         {
+          // The failed pass's search is stopped and the next pass waits, so a lasting fault does
+          // not spin the loop.
+          addpClient.StopSearch();
+          Thread.Sleep(100);
           abort = false;
         }
       }
+
+      addpClient.StopSearch();
+      addpClient.Close();
+      onSearchAvailable.Dispose();
     }
 
     private void StartSearchThreads()
@@ -364,7 +376,7 @@ namespace LORRIRIA.HeatNetOnline
       // Reset, Pause and Resume do nothing before Start, so calling them early has no effect on a
       // later search.
       if (m_searchThreads.Count() == 0) return;
-      m_reset.Set();
+      Interlocked.Increment(ref m_resetCount);
     }
 
     /// <summary>

@@ -201,8 +201,15 @@ namespace LORRIRIA.HeatNetOnline
           // Read stream and convert to XML
           Stream responseDataStream = response.GetResponseStream();
           StreamReader responseReader = new StreamReader(responseDataStream);
-          string strResponse = responseReader.ReadToEnd();
-          response.Close();
+          string strResponse;
+          try
+          {
+            strResponse = responseReader.ReadToEnd();
+          }
+          finally
+          {
+            response.Close();
+          }
 
           // A schema path that is set but not found on disk skips validation without an error.
           if (!string.IsNullOrEmpty(schemaName))
@@ -220,8 +227,9 @@ namespace LORRIRIA.HeatNetOnline
               pageXmlDocument.Load(validatingReader);
 
               // A root element in another namespace would not be checked against the schema, so
-              // the mismatch is rejected explicitly.
-              if (pageXmlDocument.DocumentElement.NamespaceURI != schema.TargetNamespace)
+              // the mismatch is rejected explicitly; a schema without a target namespace matches
+              // elements in no namespace.
+              if (pageXmlDocument.DocumentElement.NamespaceURI != (schema.TargetNamespace ?? string.Empty))
               {
                 throw new Exception("Response Error: Namespace does not match Schema");
               }
@@ -239,7 +247,9 @@ namespace LORRIRIA.HeatNetOnline
       }
       catch (Exception exception)
       {
-        // Exception Caught
+        // Exception Caught; an error response is closed so its connection is released
+        WebException webException = exception as WebException;
+        if (webException != null && webException.Response != null) webException.Response.Close();
         error = string.Format("Exception: {0}", exception.Message);
       }
 

@@ -166,8 +166,8 @@ namespace LORRIRIA.HeatNetOnline
 		{
 			// Opens a modal child owned by this dialog, so a chain of inner exceptions is walked
 			// one level per click.
-			ExceptionDialog dlg = new ExceptionDialog(m_exception.InnerException);
-			dlg.ShowDialog(this);
+			using (ExceptionDialog dlg = new ExceptionDialog(m_exception.InnerException))
+				dlg.ShowDialog(this);
 		}
 
 		private void OnOkButton_Click(object sender, System.EventArgs e)
@@ -200,16 +200,16 @@ namespace LORRIRIA.HeatNetOnline
 		{
 			// Null input shows nothing and returns DialogResult.None, which OK never produces.
 			if (ex == null) return DialogResult.None;
-			ExceptionDialog dlg = new ExceptionDialog(ex);
-			return dlg.ShowDialog();
+			using (ExceptionDialog dlg = new ExceptionDialog(ex))
+				return dlg.ShowDialog();
 		}
 
 		/// [static] Shows a modal dialog box that has an owner
 		public static DialogResult ShowDialog(IWin32Window owner, System.Exception ex)
 		{
 			if (ex == null) return DialogResult.None;
-			ExceptionDialog dlg = new ExceptionDialog(ex);
-			return dlg.ShowDialog(owner);
+			using (ExceptionDialog dlg = new ExceptionDialog(ex))
+				return dlg.ShowDialog(owner);
 		}
 	}
 }

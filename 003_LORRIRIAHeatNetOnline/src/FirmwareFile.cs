@@ -106,6 +106,9 @@ namespace LORRIRIA.HeatNetOnline
                 byte[] fileBlock = new byte[sha256Calculator.InputBlockSize];
                 byte[] hashBlock = new byte[sha256Calculator.InputBlockSize];
 
+                if (length == 0)
+                    sha256Calculator.TransformFinalBlock(fileBlock, 0, 0);
+
                 while (length > 0)
                 {
                     int readLength = length > fileBlock.Length ? fileBlock.Length : (int)length;
@@ -283,6 +286,10 @@ namespace LORRIRIA.HeatNetOnline
                 throw new FileNotFoundException();
 
             m_filePath = string.Empty;
+
+            if ((object)m_reader != null)
+                m_reader.Dispose();
+            m_reader = null;
 
             using (Aes aesCipher = new AesManaged())
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Sockets;
 
 namespace LORRIRIA.HeatNetOnline
 {
@@ -9,7 +10,8 @@ namespace LORRIRIA.HeatNetOnline
         {
             if (address == null) throw new ArgumentNullException();
             // Builds a new instance from the address bytes, so the result never shares state with
-            // the source; a null address throws.
+            // the source; an IPv6 address keeps its scope id. A null address throws.
+            if (address.AddressFamily == AddressFamily.InterNetworkV6) return new IPAddress(address.GetAddressBytes(), address.ScopeId);
             return new IPAddress(address.GetAddressBytes());
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 
@@ -322,8 +323,8 @@ namespace LORRIRIA.HeatNetOnline
         {
             base.OnEnter(e);
 
-            // Focus on first text box
-            m_textboxes[0].Focus();
+            // Focus on first text box, unless the user entered through another one
+            if (!m_textboxes.Any(textbox => textbox.Focused)) m_textboxes[0].Focus();
         }
 
         protected override void OnPaddingChanged(EventArgs e)
@@ -484,9 +485,8 @@ namespace LORRIRIA.HeatNetOnline
         {
             ushort value = 0;
 
-            // Empty text counts as 0. Convert throws if the text is not a plain number of at most
-            // 65535.
-            if (textbox.Text.Length > 0) value = Convert.ToUInt16(textbox.Text);
+            // Empty text, and pasted text that is not a plain number of at most 65535, count as 0.
+            if (textbox.Text.Length > 0 && !ushort.TryParse(textbox.Text, out value)) value = 0;
 
             if (value < min) value = min;
             if (value > max) value = max;
@@ -632,7 +632,7 @@ namespace LORRIRIA.HeatNetOnline
             }
             set
             {
-                base.MaximumSize = CalculateSize();
+                base.MinimumSize = CalculateSize();
             }
         }
 

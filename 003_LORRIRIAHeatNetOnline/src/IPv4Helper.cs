@@ -25,7 +25,7 @@ namespace LORRIRIA.HeatNetOnline
             DefaultClassCSubnetMask = IPAddress.Parse("255.255.255.0");
             MinLinkLocalAddress = IPAddress.Parse("169.254.1.0");
             MaxLinkLocalAddress = IPAddress.Parse("169.254.254.255");
-            MinMulticastAddress = IPAddress.Parse("224.0.0.255");
+            MinMulticastAddress = IPAddress.Parse("224.0.0.0");
             MaxMulticastAddress = IPAddress.Parse("239.255.255.255");
         }
 

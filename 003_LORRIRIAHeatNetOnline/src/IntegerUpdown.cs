@@ -81,8 +81,8 @@ namespace LORRIRIA.HeatNetOnline
     }
 
     /// <summary>
-    /// Typed values are stored without clamping to Minimum and Maximum, and no ValueChanged is
-    /// raised.
+    /// Typed values are clamped to Minimum and Maximum, and ValueChanged is raised when the value
+    /// changes.
     /// </summary>
     private void OnTextBox_Leave(object sender, EventArgs e)
     {
@@ -95,7 +95,7 @@ namespace LORRIRIA.HeatNetOnline
       }
       else
       {
-        m_value = result;
+        SetValue(Math.Max(m_minimum, Math.Min(m_maximum, result)));
         UpdateText();
       }
     }
@@ -115,7 +115,8 @@ namespace LORRIRIA.HeatNetOnline
     }
 
     /// <summary>
-    /// Lowering Maximum pulls Value and Minimum down with it, so the range never inverts.
+    /// Lowering Maximum pulls Value and Minimum down with it, so the range never inverts; a
+    /// pulled Value is shown and raises ValueChanged.
     /// </summary>
     private void SetMaximum(int value)
     {
@@ -125,17 +126,24 @@ namespace LORRIRIA.HeatNetOnline
 
       // set the values
       m_maximum = value;
-      if (m_value > m_maximum)
+      bool valueChanged = (m_value > m_maximum);
+      if (valueChanged)
         m_value = m_maximum;
       if (m_minimum > m_maximum)
         m_minimum = m_maximum;
 
       // process the change
       ProcessRangeChange();
+      if (valueChanged)
+      {
+        UpdateText();
+        OnValueChanged(new EventArgs());
+      }
     }
 
     /// <summary>
-    /// Raising Minimum pushes Value and Maximum up with it.
+    /// Raising Minimum pushes Value and Maximum up with it; a pushed Value is shown and raises
+    /// ValueChanged.
     /// </summary>
     private void SetMinimum(int value)
     {
@@ -145,13 +153,19 @@ namespace LORRIRIA.HeatNetOnline
 
       // set the values
       m_minimum = value;
-      if (m_value < m_minimum)
+      bool valueChanged = (m_value < m_minimum);
+      if (valueChanged)
         m_value = m_minimum;
       if (m_maximum < m_minimum)
         m_maximum = m_minimum;
 
       // process the change
       ProcessRangeChange();
+      if (valueChanged)
+      {
+        UpdateText();
+        OnValueChanged(new EventArgs());
+      }
     }
 
     /// <summary>
@@ -261,10 +275,14 @@ namespace LORRIRIA.HeatNetOnline
     }
 
     /// <summary>
-    /// Control keys such as Backspace are not allowed here, so they are also swallowed.
+    /// Control keys such as Backspace get through, so the number can be edited.
     /// </summary>
     private void OnTextBox_KeyPress(object sender, KeyPressEventArgs e)
     {
+      // allow control characters
+      if (char.IsControl(e.KeyChar))
+        return;
+
       // only allow the '-' if the minimum value is negative
       if (m_minimum < 0 && e.KeyChar == '-')
         return;

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace LORRIRIA.HeatNetOnline
@@ -533,8 +534,7 @@ namespace LORRIRIA.HeatNetOnline
     { return Convert.ToUInt16(textbox.Tag); }
 
     /// <summary>
-    /// Empty text gives 0 before clamping; Convert.ToUInt16 throws on text that is not hex or
-    /// exceeds FFFF.
+    /// Empty text, and pasted text that is not hex or exceeds FFFF, give 0 before clamping.
     /// </summary>
     private ushort GetTextboxValue(TextBox textbox, ushort min, ushort max)
     {
@@ -542,8 +542,8 @@ namespace LORRIRIA.HeatNetOnline
       ushort result = 0;
 
       // is there any text?
-      if (textbox.Text.Length > 0)
-        result = Convert.ToUInt16(textbox.Text, 16);
+      if (textbox.Text.Length > 0 && !ushort.TryParse(textbox.Text, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out result))
+        result = 0;
 
       // clamp the value
       if (result < min) result = min;

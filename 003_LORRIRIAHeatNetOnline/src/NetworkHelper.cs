@@ -29,16 +29,18 @@ namespace LORRIRIA.HeatNetOnline
             try
             {
                 byte[] data = Encoding.ASCII.GetBytes(new String('A', 32));
-                Ping sender = new Ping();
-                PingOptions options = new PingOptions();
-                options.Ttl = ttl;
-
-                for(int i=0; i<tries && !success; i++)
+                using (Ping sender = new Ping())
                 {
-                    PingReply reply = sender.Send(ipAddress, timeout, data, options);
-                    success = reply.Status == IPStatus.Success;
-                    // The short pause between tries is also taken after the last failed try.
-                    if (!success) Thread.Sleep(100);
+                    PingOptions options = new PingOptions();
+                    options.Ttl = ttl;
+
+                    for(int i=0; i<tries && !success; i++)
+                    {
+                        PingReply reply = sender.Send(ipAddress, timeout, data, options);
+                        success = reply.Status == IPStatus.Success;
+                        // The short pause between tries is also taken after the last failed try.
+                        if (!success) Thread.Sleep(100);
+                    }
                 }
             }
             catch
@@ -66,8 +68,9 @@ namespace LORRIRIA.HeatNetOnline
 
             foreach (NetworkInterface interfaceCard in NetworkInterface.GetAllNetworkInterfaces())
             {
-                // #1: Query Internet adapters
-                if ((interfaceCard.NetworkInterfaceType & NetworkInterfaceType.Ethernet) != NetworkInterfaceType.Ethernet) continue;
+                // #1: Query Internet adapters, Gigabit Ethernet ones included
+                if ((interfaceCard.NetworkInterfaceType & NetworkInterfaceType.Ethernet) != NetworkInterfaceType.Ethernet &&
+                    interfaceCard.NetworkInterfaceType != NetworkInterfaceType.GigabitEthernet) continue;
 
                 // #2: Grab only IPv4 adapters
                 if (!interfaceCard.Supports(NetworkInterfaceComponent.IPv4)) continue;
@@ -118,8 +121,9 @@ namespace LORRIRIA.HeatNetOnline
 
             foreach (NetworkInterface interfaceCard in NetworkInterface.GetAllNetworkInterfaces())
             {
-                // #1: Query Internet adapters
-                if ((interfaceCard.NetworkInterfaceType & NetworkInterfaceType.Ethernet) != NetworkInterfaceType.Ethernet) continue;
+                // #1: Query Internet adapters, Gigabit Ethernet ones included
+                if ((interfaceCard.NetworkInterfaceType & NetworkInterfaceType.Ethernet) != NetworkInterfaceType.Ethernet &&
+                    interfaceCard.NetworkInterfaceType != NetworkInterfaceType.GigabitEthernet) continue;
 
                 // #2: Grab only IPv4 adapters
                 if (!interfaceCard.Supports(NetworkInterfaceComponent.IPv4)) continue;

@@ -10,8 +10,8 @@ namespace LORRIRIA.HeatNetOnline
         public static bool TryReceive(this UdpClient udp, int timeout, 
                                       out byte[] datagram, ref IPEndPoint remoteEP)
         {
-            // Only a timeout counts as "no datagram"; any other socket error is rethrown, and then
-            // the previous receive timeout is not put back.
+            // Only a timeout counts as "no datagram"; any other socket error is rethrown. The
+            // previous receive timeout is put back either way.
             if (udp == null)
                 throw new ArgumentNullException();
 
@@ -29,7 +29,10 @@ namespace LORRIRIA.HeatNetOnline
                 if (ex.SocketErrorCode != SocketError.TimedOut)
                     throw ex;
             }
-            udp.Client.ReceiveTimeout = oldReceiveTimeout;
+            finally
+            {
+                udp.Client.ReceiveTimeout = oldReceiveTimeout;
+            }
 
             return (datagram != null);
         }
