@@ -3,6 +3,8 @@ using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraTab;
+using LORRIRIA.Digi.Addp;
 using LORRIRIA.HeatNetOnline;
 using LORRIRIA.HeatNetOnline.Browser;
 using Xunit;
@@ -187,6 +189,89 @@ namespace LORRIRIA.Tests
           save.PerformClick();
           Assert.True(Ui.WaitUntil(() => !save.Enabled && panel.Enabled));
           Assert.Equal("(None)", zones.Text);
+          form.Close();
+        }
+      });
+    }
+
+    [Fact]
+    public void PagesReadAndWriteTheDeviceTheyAreGiven()
+    {
+      var a = StandIn.Find(StandIn.MacA, Device.AddpVendorGuid_R1);
+      var b = StandIn.Find(StandIn.MacB, Device.AddpVendorGuid_R2);
+      StandIn.Console("127.0.0.11");
+      Ui.Run(() =>
+      {
+        DeviceEditor editor;
+        using (var form = Host(a, out editor))
+        {
+          var network = Ui.Find<Control>(editor, "m_networkSettings");
+          Assert.True(Ui.WaitUntil(() => Ui.Find<PanelControl>(network, "m_dataPanel").Enabled));
+          network.GetType().GetProperty("Device").SetValue(network, b);
+          Assert.True(Ui.WaitUntil(() => Ui.Find<TextEdit>(network, "m_nameTextEdit").Text == "HeatNet 52100B"), "read from the new device");
+
+          Ui.Find<XtraTabControl>(editor, "m_tabControl").SelectedTabPage = Ui.Find<XtraTabPage>(editor, "m_serverTabPage");
+          var server = Ui.Find<Control>(editor, "m_serverSettings");
+          Assert.True(Ui.WaitUntil(() => Ui.Find<PanelControl>(server, "m_timeZonePanel").Enabled));
+          server.GetType().GetProperty("Device").SetValue(server, b);
+          Assert.True((bool)server.GetType().GetMethod("Save").Invoke(server, null));
+          form.Close();
+        }
+      });
+      Assert.Contains("web: server settings saved", StandIn.Console("127.0.0.11"));
+    }
+
+    [Fact]
+    public void SavingToADeviceThatStoppedAnsweringKeepsTheTab()
+    {
+      const string mac = "00:40:9D:52:10:25";
+      var device = StandIn.Find(mac, Device.AddpVendorGuid_R1);
+      Action reboot = () =>
+      {
+        var client = new AddpClient();
+        client.Open(0x44564B54, Device.AddpVendorGuid_R1);
+        client.RebootDevice(new AddpMACAddress(mac), Device.Password);
+        client.Close();
+      };
+      Ui.Run(() =>
+      {
+        DeviceEditor editor;
+        using (var form = Host(device, out editor))
+        {
+          var tabs = Ui.Find<XtraTabControl>(editor, "m_tabControl");
+          var networkTab = Ui.Find<XtraTabPage>(editor, "m_userTabPage");
+          var serverTab = Ui.Find<XtraTabPage>(editor, "m_serverTabPage");
+          var network = Ui.Find<Control>(editor, "m_networkSettings");
+          var refresh = Ui.Find<SimpleButton>(network, "m_refreshButton");
+          Assert.True(Ui.WaitUntil(() => Ui.Find<PanelControl>(network, "m_dataPanel").Enabled));
+          Ui.Find<TextEdit>(network, "m_nameTextEdit").Text = "Boiler House";
+          reboot();
+          using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
+          {
+            tabs.SelectedTabPage = serverTab;
+            Ui.WaitUntil(() => boxes.Texts.Count == 1, 5);
+            Assert.Same(networkTab, tabs.SelectedTabPage);
+          }
+          Assert.Equal("Boiler House", Ui.Find<TextEdit>(network, "m_nameTextEdit").Text);
+
+          Press(network, "m_refreshButton");
+          Assert.True(Ui.WaitUntil(() => !refresh.Enabled, 5));
+          Assert.True(Ui.WaitUntil(() => refresh.Enabled, 15));
+          Assert.StartsWith("Exception:", Ui.Field<ToolStripStatusLabel>(network, "m_statusLabel").Text);
+          Assert.True(Ui.WaitUntil(() => StandIn.Console("127.0.0.25").Contains("boot #"), 20), "back after the reboot");
+
+          tabs.SelectedTabPage = serverTab;
+          var server = Ui.Find<Control>(editor, "m_serverSettings");
+          Assert.True(Ui.WaitUntil(() => Ui.Find<PanelControl>(server, "m_timeZonePanel").Enabled));
+          var commissioned = Ui.Find<CheckEdit>(server, "m_commissionedCheckEdit");
+          commissioned.Checked = !commissioned.Checked;
+          reboot();
+          using (var boxes = new Ui.MessageBoxes(DialogResult.Yes))
+          {
+            tabs.SelectedTabPage = networkTab;
+            Ui.WaitUntil(() => boxes.Texts.Count == 1, 5);
+            Assert.Same(serverTab, tabs.SelectedTabPage);
+          }
           form.Close();
         }
       });

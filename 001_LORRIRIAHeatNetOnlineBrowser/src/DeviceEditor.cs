@@ -64,9 +64,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			if(new_view != null)
 			{
 				new_view.Dock = System.Windows.Forms.DockStyle.Fill;
-				// The old view is only removed from Controls here, not disposed.
+				// The old view is removed from Controls and disposed.
 				this.Controls.Clear();
 				this.Controls.Add(new_view);
+				m_view.Dispose();
 				m_view = new_view;
 			}
 

@@ -235,12 +235,12 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 					// m_dataValid is set only by ProcessGetResponse after a complete parse. A
 					// failed request or parse therefore retries, up to 3 attempts in all with a
-					// one-second pause between them.
+					// one-second pause between them; the last failure's error stays shown.
 					if (m_dataValid.Value)
 					{
 						break;
 					}
-					else
+					else if (attemptCount < 3)
 					{
 						// attemptCount is the number of the attempt that just failed, so the first
 						// retry shows "retry #1".
@@ -268,7 +268,8 @@ namespace LORRIRIA.HeatNetOnline.Browser
 		{
 			try
 			{
-				WriteData();
+				if (!WriteData())
+					return false;
 
 				// The read runs on a background thread, so this returns before the new baseline is
 				// cached.
@@ -304,9 +305,14 @@ namespace LORRIRIA.HeatNetOnline.Browser
 				else
 				{
 					// Re-reads only when the network identity changed, so assigning an equivalent
-					// device keeps the user's unsaved edits.
+					// device keeps the user's unsaved edits. A connected page then talks to the new
+					// address.
 					if (changed)
+					{
+						if (m_connected)
+							m_deviceEndPoint = new IPEndPoint(m_device.IPAddress, m_deviceEndPoint.Port);
 						ReadData();
+					}
 				}
 
 				UpdateInterface();
@@ -354,10 +360,11 @@ namespace LORRIRIA.HeatNetOnline.Browser
 		}
 
 		///<summary>
-		/// Writes the user settings.
+		/// Writes the user settings; true when the device took them.
 		///</summary>
-		private void WriteData()
+		private bool WriteData()
 		{
+			bool success = false;
 			try
 			{
 				SetStatusText("Writing Data...");
@@ -450,6 +457,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 					if (DeviceWebServerHelper.ReadXml(m_deviceEndPoint, "SetUserSettings.xml", parameterString, DeviceWebServer.UserCredential, out responseXml, out error))
 					{
 						SetStatusText("");
+						success = true;
 					}
 					else
 					{
@@ -464,6 +472,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 			// Runs even after a failure, because the catch above does not rethrow.
 			SetProgress(false, ProgressBarStyle.Marquee, 0);
+			return success;
 		}
 
 		///<summary>

@@ -441,11 +441,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
                     // A failed read, or a response that could not be parsed, leaves m_dataValid
                     // false and triggers the next retry. After three failures the loop ends with
-                    // the data still invalid.
-                    if ( m_dataValid.Value )
+                    // the data still invalid and the last error shown.
+                    if ( m_dataValid.Value || retry == 3 )
                         break;
                     ControlHelper.TryInvoke( this, setStatusTextDel, string.Format( "Reading Data (retry #{0})...", retry ) );
-                    // This one-second pause also runs after the third and final failed attempt.
                     Thread.Sleep( 1000 );
                 }
             }
@@ -474,7 +473,8 @@ namespace LORRIRIA.HeatNetOnline.Browser
             {
                 // Write the data.
 
-                WriteData();
+                if ( !WriteData() )
+                    return ( false );
 
                 // Read it back so that the form gets updated.
 
@@ -505,12 +505,17 @@ namespace LORRIRIA.HeatNetOnline.Browser
         private void SetDevice( Device value )
         {
             // Assigning the same device does nothing. A null device disconnects the page.
-            // Otherwise a new read starts only when DeviceHelper reports a network change.
+            // Otherwise a new read starts only when DeviceHelper reports a network change, from
+            // the new address when the page is connected.
             if ( m_device == value ) return;
             bool connectionChanged = DeviceHelper.NetworkChanged( m_device, value );
             m_device = value;
             if ( m_device == null ) Disconnect();
-            else if ( connectionChanged ) ReadData();
+            else if ( connectionChanged )
+            {
+                if ( m_connected ) m_deviceEndPoint = new IPEndPoint( m_device.IPAddress, m_deviceEndPoint.Port );
+                ReadData();
+            }
 
             UpdateInterface();
         }
@@ -573,10 +578,11 @@ namespace LORRIRIA.HeatNetOnline.Browser
         }
 
 
-        // Write all of the settings to the device.
+        // Write all of the settings to the device; true when the device took them.
 
-        private void WriteData()
+        private bool WriteData()
         {
+            bool success = false;
             try
             {
                 SetStatusText( "Writing Data..." );
@@ -650,6 +656,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                         DeviceWebServer.ServerCredential, out xmlFile, out errorText ) )
                     {
                         SetStatusText( "" );
+                        success = true;
                     }
                     else
                     {
@@ -662,6 +669,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                 SetErrorText( ex.Message );
             }
             SetProgress( false, ProgressBarStyle.Marquee, 0 );
+            return ( success );
         }
 
 

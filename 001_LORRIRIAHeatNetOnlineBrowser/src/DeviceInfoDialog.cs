@@ -79,7 +79,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
             {
                 // Example: Major 2 and Minor 5 show as "2.05"; the minor part is always at least
                 // two digits.
-                m_versionValueLabel.Text = String.Format("{0:#####}.{1:00}",
+                m_versionValueLabel.Text = String.Format("{0}.{1:00}",
                     m_info.ProductVersion.Major, m_info.ProductVersion.Minor);
                 m_buildLabel.Visible = false;
                 m_buildValueLabel.Visible = false;

@@ -502,13 +502,15 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 				try
 				{
-					var dialog = new NetworkSettingsDialog(device);
-					dialog.ShowDialog(this);
-
-					if (dialog.DeviceModified == true)
+					using (var dialog = new NetworkSettingsDialog(device))
 					{
-						m_deviceWatcher.Reset();
-						RemoveDevice(device, true);
+						dialog.ShowDialog(this);
+
+						if (dialog.DeviceModified == true)
+						{
+							m_deviceWatcher.Reset();
+							RemoveDevice(device, true);
+						}
 					}
 				}
 				finally
@@ -547,8 +549,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 				return;
 			}
 
-			var dialog = new TextMessageDialog() { Text = "Commission Request", TextMessage = GetCommissionRequestText(device) };
-			dialog.ShowDialog(this);
+			using (var dialog = new TextMessageDialog() { Text = "Commission Request", TextMessage = GetCommissionRequestText(device) })
+			{
+				dialog.ShowDialog(this);
+			}
 
 			return;
 		}
@@ -558,8 +562,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			var device = GetSelectedDevice();
 			if (device != null)
 			{
-				var dialog = new DeviceInfoDialog(device);
-				dialog.ShowDialog(this);
+				using (var dialog = new DeviceInfoDialog(device))
+				{
+					dialog.ShowDialog(this);
+				}
 			}
 
 			return;
@@ -644,8 +650,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			var device = GetSelectedDevice();
 			if (device != null)
 			{
-				var dialog = new ModbusDataDialog(device);
-				dialog.ShowDialog(this);
+				using (var dialog = new ModbusDataDialog(device))
+				{
+					dialog.ShowDialog(this);
+				}
 			}
 
 			return;
@@ -673,13 +681,15 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 				try
 				{
-					var dialog = new ResetDialog(device);
-					dialog.ShowDialog(this);
-
-					if (dialog.DeviceModified == true)
+					using (var dialog = new ResetDialog(device))
 					{
-						m_deviceWatcher.Reset();
-						RemoveDevice(device, true);
+						dialog.ShowDialog(this);
+
+						if (dialog.DeviceModified == true)
+						{
+							m_deviceWatcher.Reset();
+							RemoveDevice(device, true);
+						}
 					}
 				}
 				finally
@@ -705,13 +715,15 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 				try
 				{
-					var dialog = new RestoreNetworkDefaultsDialog(device);
-					dialog.ShowDialog(this);
-
-					if (dialog.DeviceModified == true)
+					using (var dialog = new RestoreNetworkDefaultsDialog(device))
 					{
-						m_deviceWatcher.Reset();
-						RemoveDevice(device, true);
+						dialog.ShowDialog(this);
+
+						if (dialog.DeviceModified == true)
+						{
+							m_deviceWatcher.Reset();
+							RemoveDevice(device, true);
+						}
 					}
 				}
 				finally
@@ -725,8 +737,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 		private void OnServerTestMenuItem_Click(Object sender, EventArgs e)
 		{
-			var dialog = new WebServiceTestDialog();
-			dialog.ShowDialog(this);
+			using (var dialog = new WebServiceTestDialog())
+			{
+				dialog.ShowDialog(this);
+			}
 
 			return;
 		}
@@ -736,8 +750,10 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			var device = GetSelectedDevice();
 			if (device != null)
 			{
-				var dialog = new StatusMonitorDialog(device);
-				dialog.ShowDialog(this);
+				using (var dialog = new StatusMonitorDialog(device))
+				{
+					dialog.ShowDialog(this);
+				}
 			}
 
 			return;
@@ -801,13 +817,15 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 				try
 				{
-					var dialog = new UpdateFirmwareDialog(device);
-					dialog.ShowDialog(this);
-
-					if (dialog.DeviceModified == true)
+					using (var dialog = new UpdateFirmwareDialog(device))
 					{
-						m_deviceWatcher.Reset();
-						RemoveDevice(device, true);
+						dialog.ShowDialog(this);
+
+						if (dialog.DeviceModified == true)
+						{
+							m_deviceWatcher.Reset();
+							RemoveDevice(device, true);
+						}
 					}
 				}
 				catch (Exception ex)
@@ -842,16 +860,20 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 		private void OnPingMenuItem_Click(Object sender, EventArgs e)
 		{
-			var dialog = new PingDialog();
-			dialog.ShowDialog(this);
+			using (var dialog = new PingDialog())
+			{
+				dialog.ShowDialog(this);
+			}
 
 			return;					
 		}
 
 		private void OnNetworkInfoMenuItem_Click(Object sender, EventArgs e)
 		{
-			var dialog = new NetworkInformationDialog();
-			dialog.ShowDialog(this);
+			using (var dialog = new NetworkInformationDialog())
+			{
+				dialog.ShowDialog(this);
+			}
 
 			return;
 		}

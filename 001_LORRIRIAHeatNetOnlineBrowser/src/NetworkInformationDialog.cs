@@ -25,9 +25,12 @@ namespace LORRIRIA.HeatNetOnline.Browser
                     if (nic.NetworkInterfaceType == NetworkInterfaceType.Loopback)
                         continue;
                     IPInterfaceProperties ipProps = nic.GetIPProperties();
-                    IPv4InterfaceProperties ipv4Props = ipProps.GetIPv4Properties();
+                    IPv4InterfaceProperties ipv4Props = null;
+                    try { ipv4Props = ipProps.GetIPv4Properties(); }
+                    catch (NetworkInformationException) { }
 
-                    // Adapters with no IPv4 properties are left out of the tree.
+                    // Adapters with no IPv4 properties, such as IPv6-only ones, are left out of the
+                    // tree.
                     if (ipv4Props == null)
                         continue;
 

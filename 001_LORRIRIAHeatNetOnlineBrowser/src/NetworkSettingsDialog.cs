@@ -429,6 +429,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                         case UpdateState.DHCP:
                             ControlHelper.TryInvoke(this, setStatus, "Setting DHCP Mode...");
                             ControlHelper.TryInvoke(this, setProgress, 50);
+                            m_deviceModified.Set();
                             client.SetDHCP(updateInfo.MAC, updateInfo.DHCPMode, Device.Password);
                             token.ThrowIfCancellationRequested();
                             errorCount = 0;

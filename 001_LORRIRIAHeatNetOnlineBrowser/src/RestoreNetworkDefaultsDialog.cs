@@ -216,8 +216,8 @@ namespace LORRIRIA.HeatNetOnline.Browser
         addp.SetNetwork(mac, ip, subnetMask, gateway, Device.Password);
         token.ThrowIfCancellationRequested();
 
-        // Each step runs only if the one before it succeeded. The result of the second reboot is
-        // ignored.
+        // Each step runs only if the one before it succeeded; a reboot that times out or a delete
+        // that fails ends the update with an error. The result of the second reboot is ignored.
         if (UpdateThread_Reboot(addp, mac, ip, token))
         {
           ControlHelper.TryInvoke(this, setStatus, "Deleting Network Settings...");
@@ -225,12 +225,18 @@ namespace LORRIRIA.HeatNetOnline.Browser
           {
             UpdateThread_Reboot(addp, mac, ip, token);
           }
+          else
+          {
+            throw new IOException("Unable to delete the network settings.");
+          }
+        }
+        else
+        {
+          throw new TimeoutException("The device did not answer after rebooting.");
         }
 
         ControlHelper.TryInvoke(this, setStatus, String.Empty);
         ControlHelper.TryInvoke(this, setProgress, 0);
-        // The update is marked done whenever no exception occurred, even if a reboot timed out or
-        // the delete failed.
         m_updated.Set();
       }
       catch (OperationCanceledException)

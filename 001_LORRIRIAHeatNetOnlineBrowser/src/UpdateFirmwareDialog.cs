@@ -153,7 +153,13 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 			ftpWebRequest.ContentLength = firmwareFile.Length;
 
 			var ftpWebResponse = (FtpWebResponse)null;
-			var requestStream = ftpWebRequest.GetRequestStream();
+			var requestStream = (Stream)null;
+			try {
+				requestStream = ftpWebRequest.GetRequestStream();
+			} catch (Exception) {
+				firmwareFile.Close();
+				throw;
+			}
 			try {
 				var length = firmwareFile.Length;
 				var done = (long)0;
@@ -189,12 +195,15 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 
 			} catch (Exception) {
 				// On any failure, including cancellation, this aborts the request and deletes the
-				// partial file from the device, then rethrows so UploadThread reports the cause.
+				// partial file from the device, then rethrows so UploadThread reports the cause;
+				// a failed delete does not replace it.
 				ftpWebRequest.Abort();
 				firmwareFile.Close();
 				requestStream.Close();
-				// Deletes by the local file name, while the upload used firmwareFile.FileName.
-				UploadThread_DeleteFile(uploadInfo.FilePath, uploadInfo.IPAddress, uploadInfo.Password);
+				try {
+					UploadThread_DeleteFile(firmwareFile.FileName, uploadInfo.IPAddress, uploadInfo.Password);
+				} catch (Exception) {
+				}
 				throw;
 			}
 
@@ -391,7 +400,10 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 					// Anything else shows the error box and keeps the previous selection.
 					fileNameOK |= (file.FileName == "rom.bin");
 					fileNameOK |= (file.FileName == "image.bin");
-					if (!fileNameOK) throw new FormatException("Invalid File");
+					if (!fileNameOK) {
+						file.Close();
+						throw new FormatException("Invalid File");
+					}
 
 					m_descriptionMemoEdit.Text = file.Description;
 					file.Close();
@@ -431,6 +443,7 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 		private void OnUpdateButton_Click(object sender, EventArgs e) {
 			var warningForm = new UpdateFirmwareWarningDialog();
 			var dialogResult = warningForm.ShowDialog(this);
+			warningForm.Dispose();
 			if (dialogResult == DialogResult.OK) {
 				this.StopUploadThread();
 				this.StartUploadThread();

@@ -173,6 +173,7 @@ namespace LORRIRIA.HeatNetOnline
 
         public void Stop()
         {
+            Thread thread = null;
             lock (m_lock)
             {
                 if (m_thread != null)
@@ -180,16 +181,19 @@ namespace LORRIRIA.HeatNetOnline
                     if (m_thread.IsAlive)
                     {
                         m_threadCancel.Cancel();
-                        // Waits up to one receive timeout, since a thread blocked in Receive can
-                        // only see the cancel after it returns.
-                        m_thread.Join(UdpReceiveTimeout);
+                        thread = m_thread;
                     }
 
-                    // Cleared even if Join timed out, so the old thread may still finish and call
-                    // the callback afterwards.
+                    // Cleared even if the join below times out, so the old thread may still finish
+                    // and call the callback afterwards.
                     m_thread = null;
                 }
             }
+
+            // Joined outside the lock, which the thread takes as it ends. Waits up to one receive
+            // timeout, since a thread blocked in Receive can only see the cancel after it returns.
+            if (thread != null)
+                thread.Join(UdpReceiveTimeout);
         }
 
         /// <summary>
