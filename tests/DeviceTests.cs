@@ -116,6 +116,16 @@ namespace LORRIRIA.Tests
         Assert.False(client.GetDeviceInfo(new AddpMACAddress("00:40:9D:52:10:99"), ref info));
         Assert.True(client.GetDeviceInfo(new AddpMACAddress(StandIn.MacA), ref info));
         Assert.Equal("127.0.0.10", info.IPAddress.ToString());
+
+        using (var found = new AutoResetEvent(false))
+        {
+          client.StartAsyncSearch(found.SafeWaitHandle.DangerousGetHandle());
+          client.Close();
+          client.Open(0x44564B54, Device.AddpVendorGuid_R1);
+          client.StartAsyncSearch(found.SafeWaitHandle.DangerousGetHandle());
+          Assert.True(found.WaitOne(5000), "searched again after Close");
+          client.StopSearch();
+        }
       }
       finally { client.Close(); }
     }

@@ -390,12 +390,12 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				// An already-open handle is overwritten without being closed, so calling Open
-				// twice leaks the first native handle.
 				IntPtr handle = DLL.Open(vendorID, ref vendorGuid);
 				// ThrowADDPError needs an open handle, and m_handle is still zero here when this
 				// is the first Open, so this path throws the "Not Open." exception instead.
 				if (handle == IntPtr.Zero) this.ThrowADDPError();
+				// An already-open handle is closed once the new one is open.
+				this.Close();
 				m_handle = handle;
 				m_vendorID = vendorID;
 				// Stores a copy made through the string form of the GUID.
@@ -422,6 +422,8 @@ namespace LORRIRIA.Digi.Addp
 				if (!this.IsOpen) return;
 				DLL.Close(m_handle);
 				m_handle = IntPtr.Zero;
+				// A search running on the closed handle ends with it.
+				m_searching = false;
 				m_vendorID = 0;
 				// Resets the vendor fields so a closed client reports no vendor.
 				m_vendorGuid = Guid.Empty;
@@ -515,9 +517,13 @@ namespace LORRIRIA.Digi.Addp
 				// A 500-character buffer; longer messages are cut by the library at this capacity.
 				StringBuilder message = new StringBuilder(500);
 				AddpResult result = DLL.GetLastErrorMessage(m_handle, message, (uint) message.Capacity);
-				// A failure here recurses into GetLastErrorMessage through ThrowADDPError, and
-				// keeps recursing as long as the call keeps failing.
-				if (result != AddpResult.Success) this.ThrowADDPError();
+				// A failure here throws the last error code with its name as the message, instead of
+				// asking for the message again.
+				if (result != AddpResult.Success)
+				{
+					AddpError error = this.GetLastError();
+					throw new AddpException(error, error.ToString());
+				}
 				return message.ToString();
 			}
 		}

@@ -104,9 +104,9 @@ namespace LORRIRIA.Digi.Addp
 		/// </remarks>
 		public string Version
 		{
-			// The minor part uses only the low 4 bits, so version 0x0203 shows as "2.3" but 0x0212
-			// shows as "2.2".
-			get { return String.Format("{0}.{1}", m_version >> 8, m_version & 0xF); }
+			// The minor part is the whole lower byte, so version 0x0203 shows as "2.3" and 0x0212
+			// as "2.18".
+			get { return String.Format("{0}.{1}", m_version >> 8, m_version & 0xFF); }
 		}
 
 		/// <summary>
