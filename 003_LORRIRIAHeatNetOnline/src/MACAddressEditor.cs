@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace LORRIRIA.HeatNetOnline
@@ -351,8 +352,8 @@ namespace LORRIRIA.HeatNetOnline
       // process the event normally
       base.OnEnter(e);
 
-      // pass the event onto the first textbox
-      m_textboxes[0].Focus();
+      // pass the event onto the first textbox, unless the user entered through another one
+      if (!m_textboxes.Any(textbox => textbox.Focused)) m_textboxes[0].Focus();
     }
 
     protected override void OnPaddingChanged(EventArgs e)
