@@ -6,7 +6,7 @@
 # Build first with the README's build-and-test command.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-program=001_LORRIRIAHeatNetOnlineBrowser/bin/Release/net48
+program=LORRIRIA.HeatNetOnline.Browser/bin/Release/net48
 stub=stubs/device/bin/Release/net48
 
 if ! ip link show hn0 >/dev/null 2>&1; then
