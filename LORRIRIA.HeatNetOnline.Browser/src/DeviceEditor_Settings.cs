@@ -79,7 +79,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
       if (page.SettingsChanged)
       {
-        DialogResult response = XtraMessageBox.Show(this, "Save Changes?",
+        DialogResult response = XtraMessageBox.Show(this, Strings.SaveChanges,
                                                          System.Windows.Forms.Application.ProductName,
                                                          MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question,
                                                          MessageBoxDefaultButton.Button3);

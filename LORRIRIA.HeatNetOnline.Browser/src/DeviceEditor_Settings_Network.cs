@@ -337,7 +337,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			m_statusStrip.Refresh();
 		}
 
-		private void SetProgress(bool visble, ProgressBarStyle style, int value)
+		private void SetProgress(bool visible, ProgressBarStyle style, int value)
 		{
 			m_progressBar.Style = style;
 
@@ -347,7 +347,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 			value = Math.Min(m_progressBar.Maximum, value);
 			m_progressBar.Value = value;
 
-			m_progressBar.Visible = visble;
+			m_progressBar.Visible = visible;
 
 			m_progressBar.ProgressBar.Refresh();
 		}
@@ -647,17 +647,17 @@ namespace LORRIRIA.HeatNetOnline.Browser
 		{
 			DevExpress.Utils.Menu.DXPopupMenu itemPopup = new DevExpress.Utils.Menu.DXPopupMenu();
 
-			DevExpress.Utils.Menu.DXMenuItem allItem = new DevExpress.Utils.Menu.DXMenuItem("All", OnDefaultsAllMenuItem_Click);
-			itemPopup.Items.Add(allItem);
+			DevExpress.Utils.Menu.DXMenuItem menuItem = new DevExpress.Utils.Menu.DXMenuItem(Strings.DeviceNetworkDefaultsAll, OnDefaultsAllMenuItem_Click);
+			itemPopup.Items.Add(menuItem);
 
-			allItem = new DevExpress.Utils.Menu.DXMenuItem("IP", OnDefaultsIPMenuItem_Click);
-			itemPopup.Items.Add(allItem);
+			menuItem = new DevExpress.Utils.Menu.DXMenuItem(Strings.DeviceNetworkDefaultsIP, OnDefaultsIPMenuItem_Click);
+			itemPopup.Items.Add(menuItem);
 
-			allItem = new DevExpress.Utils.Menu.DXMenuItem("DNS (Google)", OnDefaultsDnsGoogleMenuItem_Click);
-			itemPopup.Items.Add(allItem);
+			menuItem = new DevExpress.Utils.Menu.DXMenuItem(Strings.DeviceNetworkDefaultsDnsGoogle, OnDefaultsDnsGoogleMenuItem_Click);
+			itemPopup.Items.Add(menuItem);
 
-			allItem = new DevExpress.Utils.Menu.DXMenuItem("SNTP", OnDefaultsSntpMenuItem_Click);
-			itemPopup.Items.Add(allItem);
+			menuItem = new DevExpress.Utils.Menu.DXMenuItem(Strings.DeviceNetworkDefaultsSntp, OnDefaultsSntpMenuItem_Click);
+			itemPopup.Items.Add(menuItem);
 			
 			m_defaultsButton.DropDownControl = itemPopup;
 		}

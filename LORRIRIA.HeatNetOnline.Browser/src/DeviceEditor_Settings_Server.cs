@@ -538,7 +538,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
         // Update the progress bar control.
 
-        private void SetProgress( bool visble, ProgressBarStyle style, int value )
+        private void SetProgress( bool visible, ProgressBarStyle style, int value )
         {
             m_progressBar.Style = style;
             // The value is clamped into the bar's range before assignment. With Minimum 0 and
@@ -546,7 +546,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
             value = Math.Max( m_progressBar.Minimum, value );
             value = Math.Min( m_progressBar.Maximum, value );
             m_progressBar.Value = value;
-            m_progressBar.Visible = visble;
+            m_progressBar.Visible = visible;
             m_progressBar.ProgressBar.Refresh();
         }
 

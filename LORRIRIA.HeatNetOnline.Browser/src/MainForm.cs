@@ -12,6 +12,7 @@ using System.Text;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 
+using LORRIRIA.Digi.Addp;
 using LORRIRIA.HeatNetOnline.Browser.Properties;
 
 namespace LORRIRIA.HeatNetOnline.Browser
@@ -170,8 +171,8 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
 			#region Create Device Watcher
 
-			m_deviceWatcher = new DeviceWatcher(0x44564B54, Device.AddpVendorGuid_R1);
-			m_deviceWatcher.AddVendor(0x44564B54, Device.AddpVendorGuid_R2);
+			m_deviceWatcher = new DeviceWatcher(AddpClient.DefaultVendorID, Device.AddpVendorGuid_R1);
+			m_deviceWatcher.AddVendor(AddpClient.DefaultVendorID, Device.AddpVendorGuid_R2);
 			m_deviceWatcher.DeviceFound += OnDeviceWatcher_DeviceFound;
 			m_deviceWatcher.DeviceLost += OnDeviceWatcher_DeviceLost;
 			m_deviceWatcher.DeviceNetworkChanged += OnDeviceWatcher_DeviceNetworkChanged;

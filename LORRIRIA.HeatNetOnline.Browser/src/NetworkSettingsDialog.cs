@@ -86,7 +86,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
         public NetworkSettingsDialog(Device device)
             : this()
         {
-            if ((object)device == null)
+            if (device == null)
                 throw new ArgumentNullException();
 
             m_device = device;
@@ -370,12 +370,12 @@ namespace LORRIRIA.HeatNetOnline.Browser
             bool updating = m_updating;
             bool dhcp = IsDHCPSelected();
 
-            m_dhcpComboBoxEdit.Enabled = (object)m_device != null && !updating;
-            m_ipAddressEditor.Enabled = ((object)m_device != null && !dhcp && !updating);
-            m_subnetMaskEditor.Enabled = ((object)m_device != null && !dhcp && !updating);
-            m_gatewayAddressEditor.Enabled = ((object)m_device != null && !dhcp && !updating);
+            m_dhcpComboBoxEdit.Enabled = m_device != null && !updating;
+            m_ipAddressEditor.Enabled = (m_device != null && !dhcp && !updating);
+            m_subnetMaskEditor.Enabled = (m_device != null && !dhcp && !updating);
+            m_gatewayAddressEditor.Enabled = (m_device != null && !dhcp && !updating);
 
-            if ((object)m_device != null && !updating)
+            if (m_device != null && !updating)
                 changed = (HasNetworkChanged() || HasDHCPChanged());
 
             m_defaultsButton.Enabled = !updating;
@@ -517,7 +517,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
                 }
             }
 
-            if ((object)client != null && client.IsOpen)
+            if (client != null && client.IsOpen)
                 client.Close();
 
             m_updating.Clear();
@@ -529,7 +529,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
         private void StartUpdateThread()
         {
-            if ((object)m_updateThread != null)
+            if (m_updateThread != null)
                 return;
 
             UpdateInfo parameters = new UpdateInfo();
@@ -549,7 +549,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
         private void StopUpdateThread()
         {
-            if ((object)m_updateThread == null)
+            if (m_updateThread == null)
                 return;
 
             if (m_updateThread.IsAlive)
@@ -638,7 +638,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
             if (!m_updated)
                 return;
 
-            if ((object)m_updateThread != null && m_updateThread.IsAlive)
+            if (m_updateThread != null && m_updateThread.IsAlive)
                 return;
 
             DialogResult = DialogResult.OK;

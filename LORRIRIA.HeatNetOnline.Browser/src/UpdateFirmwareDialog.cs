@@ -4,6 +4,7 @@ using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using LORRIRIA.Digi;
 using LORRIRIA.Digi.Addp;
 
 namespace LORRIRIA.HeatNetOnline.Browser {
@@ -136,7 +137,6 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 		private bool UploadThread_UploadFile(ref UploadInfo uploadInfo, System.Threading.CancellationToken token) {
 			Action<string, int> doSetStatusProgress = SetStatusProgress;
 
-			var fileName = Path.GetFileName(uploadInfo.FilePath);
 			var buffer = new byte[UploadFileBlockLength];
 			var success = false;
 			var firmwareFile = new FirmwareFile(uploadInfo.VendorGuid, uploadInfo.FilePath);
@@ -152,8 +152,8 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 			ftpWebRequest.Credentials = new NetworkCredential("root", uploadInfo.Password);
 			ftpWebRequest.ContentLength = firmwareFile.Length;
 
-			var ftpWebResponse = (FtpWebResponse)null;
-			var requestStream = (Stream)null;
+			FtpWebResponse ftpWebResponse = null;
+			Stream requestStream = null;
 			try {
 				requestStream = ftpWebRequest.GetRequestStream();
 			} catch (Exception) {
@@ -162,7 +162,7 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 			}
 			try {
 				var length = firmwareFile.Length;
-				var done = (long)0;
+				long done = 0;
 				// Set before the first block is written. From here on, any failure or cancel still
 				// reports the device as modified.
 				m_deviceModified.Set();
@@ -170,7 +170,7 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 					token.ThrowIfCancellationRequested();
 
 					var remaining = length - done;
-					var count = (remaining > (long)buffer.Length) ? (long)buffer.Length : remaining;
+					var count = (remaining > buffer.Length) ? buffer.Length : remaining;
 					// A short read ends the transfer with an exception rather than sending a
 					// truncated image.
 					if (firmwareFile.Read(buffer, 0, (int)count) != count) throw new Exception("File Read Error");
@@ -241,7 +241,7 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 				now = DateTime.Now;
 				var intervalSinceStart = now - startTime;
 				if (!continueWait) {
-					var progress = (int)((100.0 * (intervalSinceStart.TotalSeconds / (double)WaitForRebootStartTimeout)));
+					var progress = (int)((100.0 * (intervalSinceStart.TotalSeconds / WaitForRebootStartTimeout)));
 					this.TryInvoke(doSetProgress, progress);
 					Thread.Sleep(100);
 				}
@@ -279,7 +279,7 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 				now = DateTime.Now;
 				var intervalSinceStart = now - startTime;
 				if (!continueWait) {
-					var progress = (int)((100.0 * (intervalSinceStart.TotalSeconds / (double)WaitForDeviceReadyTimeout)));
+					var progress = (int)((100.0 * (intervalSinceStart.TotalSeconds / WaitForDeviceReadyTimeout)));
 					this.TryInvoke(doSetProgress, progress);
 					Thread.Sleep(100);
 				}
@@ -351,12 +351,12 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 
 			var device = m_device;
 			if (device == null) return;
-			var upldInfo = new UploadInfo(device.VendorID, device.VendorGuid, device.MACAddress, device.IPAddress, Device.Password, m_filePath);
+			var uploadInfo = new UploadInfo(device.VendorID, device.VendorGuid, device.MACAddress, device.IPAddress, Device.Password, m_filePath);
 
 			m_uploadThreadCancel = new CancellationTokenSource();
 			// The lambda reads m_uploadThreadCancel when the thread starts, so the source must be
 			// replaced before Start.
-			m_uploadThread = new Thread(() => this.UploadThread(upldInfo, m_uploadThreadCancel.Token));
+			m_uploadThread = new Thread(() => this.UploadThread(uploadInfo, m_uploadThreadCancel.Token));
 			m_uploadThread.Priority = ThreadPriority.AboveNormal;
 			// As a background thread it cannot keep the process alive if the application exits.
 			m_uploadThread.IsBackground = true;
@@ -388,7 +388,6 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 			m_openFileDialog.Filter = OpenFileDialogFilter(m_device.VendorGuid);
 			m_openFileDialog.DefaultExt = "";
 
-			var ext = FirmwareFile.FileExtension(m_device.VendorGuid);
 			var dlgResult = m_openFileDialog.ShowDialog(this);
 			if (dlgResult == DialogResult.OK) {
 				FirmwareFile file;
@@ -398,8 +397,8 @@ namespace LORRIRIA.HeatNetOnline.Browser {
 					var fileNameOK = false;
 					// Only images whose embedded file name is one of these two names are accepted.
 					// Anything else shows the error box and keeps the previous selection.
-					fileNameOK |= (file.FileName == "rom.bin");
-					fileNameOK |= (file.FileName == "image.bin");
+					fileNameOK |= (file.FileName == ConnectMe.RomFileName);
+					fileNameOK |= (file.FileName == ConnectMe.ImageFileName);
 					if (!fileNameOK) {
 						file.Close();
 						throw new FormatException("Invalid File");

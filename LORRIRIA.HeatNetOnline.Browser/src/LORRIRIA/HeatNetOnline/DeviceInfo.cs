@@ -76,7 +76,7 @@ namespace LORRIRIA.HeatNetOnline
             if (udpClient != null)
                 udpClient.Close();
 
-            return (info != null) ? true : false;
+            return (info != null);
         }
 
         /// <summary>
@@ -225,8 +225,7 @@ namespace LORRIRIA.HeatNetOnline
 
                 // The prefix bytes are read to advance the stream; their content is not compared
                 // with Prefix.
-                byte[] name = reader.ReadBytes(Prefix.Length);
-                string s = Encoding.ASCII.GetString(name);
+                reader.ReadBytes(Prefix.Length);
 
                 if (BytesLeft(reader) < 2)
                     return false;
