@@ -75,9 +75,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
         {
             public static void ShowError(string error)
             {
-                // The format string has no placeholder, so the caption is always the literal text
-                // and the product name is ignored.
-                string caption = String.Format("Error", Application.ProductName);
+                string caption = "Error";
 
                 try
                 {
@@ -93,7 +91,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
             public static void Show(string message)
             {
-                string caption = String.Format("{0}", Application.ProductName);
+                string caption = Application.ProductName;
                 try
                 {
                     DevExpress.XtraEditors.XtraMessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.None);
@@ -106,7 +104,7 @@ namespace LORRIRIA.HeatNetOnline.Browser
 
             public static bool ShowConfirm(string message)
             {
-                string caption = String.Format("Confirm", Application.ProductName);
+                string caption = "Confirm";
                 // Starts at None, so anything other than an explicit Yes counts as not confirmed.
                 DialogResult result = DialogResult.None;
 
