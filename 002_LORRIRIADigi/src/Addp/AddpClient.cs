@@ -130,7 +130,7 @@ namespace LORRIRIA.Digi.Addp
 		/// <summary>
 		/// A special timeout value that indicates wait time is to be infinited.
 		/// </summary>
-		public const uint InfiniteTimeout = (uint) 0xffffffff;
+		public const uint InfiniteTimeout = 0xffffffff;
 
 		#endregion
 
@@ -189,7 +189,7 @@ namespace LORRIRIA.Digi.Addp
 		private void ThrowADDPError()
 		{
 			// Reads the code and message while the handle is still open; both getters call
-			// CheckNotOpen, so calling this after Close throws a plain Exception instead of an
+			// CheckOpen, so calling this after Close throws a plain Exception instead of an
 			// AddpException.
 			AddpError error = this.GetLastError();
 			string message = this.GetLastErrorMessage();
@@ -398,8 +398,7 @@ namespace LORRIRIA.Digi.Addp
 				this.Close();
 				m_handle = handle;
 				m_vendorID = vendorID;
-				// Stores a copy made through the string form of the GUID.
-				m_vendorGuid = new Guid(vendorGuid.ToString());
+				m_vendorGuid = vendorGuid;
 			}
 		}
 
@@ -436,9 +435,8 @@ namespace LORRIRIA.Digi.Addp
 		/// <exception cref="Exception">
 		/// The object must be open for this operation.
 		/// </exception>
-		private void CheckNotOpen()
+		private void CheckOpen()
 		{
-			// Throws when the client is not open, despite the method's name.
 			if (!this.IsOpen) throw new Exception("Not Open.");
 		}
 
@@ -480,7 +478,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				AddpResult result = DLL.GetDeviceInfo(m_handle, ref macAddress, ref info);
 				// Timeout and any other non-Fail code return false instead of throwing.
 				if (result == AddpResult.Fail) this.ThrowADDPError();
@@ -498,7 +496,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				return DLL.GetLastError(m_handle);
 			}
 		}
@@ -513,7 +511,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// A 500-character buffer; longer messages are cut by the library at this capacity.
 				StringBuilder message = new StringBuilder(500);
 				AddpResult result = DLL.GetLastErrorMessage(m_handle, message, (uint) message.Capacity);
@@ -539,7 +537,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// The handle parameter is ignored; the client's own handle is always used.
 				int result = DLL.GetSearchResultCount(m_handle);
 				if (result < 0) this.ThrowADDPError();
@@ -563,7 +561,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// When no results are waiting, the array is empty and indexing it throws
 				// IndexOutOfRangeException.
 				AddpDeviceInfo[] results = this.GetSearchResults(1);
@@ -587,7 +585,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// Int32.MaxValue is clipped to the available count in the overload, so every
 				// waiting result is fetched.
 				return this.GetSearchResults(Int32.MaxValue);
@@ -614,7 +612,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				int available = this.GetSearchResultCount(m_handle);
 				// Clips the request to what is waiting, e.g. count 10 with 3 available allocates 3
 				// slots.
@@ -677,7 +675,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// A null password is sent as an empty string instead of a null pointer.
 				if (password == null) password = String.Empty;
 				// Passes the raw uint from each address, so the bytes go out in the order
@@ -712,7 +710,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// A null password is sent as an empty string instead of a null pointer.
 				if (password == null) password = String.Empty;
 				AddpResult result = DLL.RebootDevice(m_handle, ref macAddress, password);
@@ -746,7 +744,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				if (password == null) password = String.Empty;
 				// The enum is byte-backed, so this cast keeps the value exactly.
 				AddpResult result = DLL.SetDHCP(m_handle, ref macAddress, (byte) dhcpMode, password);
@@ -782,7 +780,7 @@ namespace LORRIRIA.Digi.Addp
 				// Argument validation comes before the open and search checks, so a zero handle
 				// fails first.
 				if (eventHandle == IntPtr.Zero) throw new ArgumentException();
-				this.CheckNotOpen();
+				this.CheckOpen();
 				// Only one search may run at a time; a sync search clears the flag when it
 				// returns, an async one keeps it until StopSearch.
 				this.CheckSearching();
@@ -816,7 +814,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				this.CheckSearching();
 				try
 				{
@@ -861,7 +859,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			lock(m_lock)
 			{
-				this.CheckNotOpen();
+				this.CheckOpen();
 				this.CheckSearching();
 				try
 				{

@@ -61,8 +61,7 @@ namespace LORRIRIA.Digi.Addp
 			m_interfaceAddress = new AddpIPAddress(info.m_interfaceAddress);
 			m_interfaceType = info.m_interfaceType;
 			m_vendorID = info.m_vendorID;
-			// Copied through the byte array, which gives the same GUID value.
-			m_vendorGuid = new Guid(info.m_vendorGuid.ToByteArray());
+			m_vendorGuid = info.m_vendorGuid;
 			m_challenge = new AddpChallenge(info.m_challenge);
 			m_validDataFlags = info.m_validDataFlags;
 			m_macAddress = new AddpMACAddress(info.m_macAddress);
@@ -71,9 +70,8 @@ namespace LORRIRIA.Digi.Addp
 			m_gatewayAddress = new AddpIPAddress(info.m_gatewayAddress);
 			m_dnsAddress = new AddpIPAddress(info.m_dnsAddress);
 			m_dhcpMode = info.m_dhcpMode;
-			// Substring(0) gives a string with the same text.
-			m_name = info.m_name.Substring(0);
-			m_productName = info.m_productName.Substring(0);
+			m_name = info.m_name;
+			m_productName = info.m_productName;
 			m_advisory = info.m_advisory;
 			m_vendorData = new AddpVendorData(info.m_vendorData);
 		}

@@ -39,7 +39,7 @@ namespace LORRIRIA.Digi.Addp
 		{
 			// Allocated before the null check because a struct constructor must assign every field
 			// before throwing.
-			m_bytes = new byte[6];
+			m_bytes = new byte[AddpClient.MACAddressLength];
 
 			if (mac == null) throw new ArgumentNullException();
 			string[] octets = mac.Split(':');
@@ -60,9 +60,9 @@ namespace LORRIRIA.Digi.Addp
 		public AddpMACAddress(byte[] bytes)
 		{
 			if (bytes == null) throw new ArgumentNullException();
-			if (bytes.Length != 6) throw new ArgumentException();
+			if (bytes.Length != AddpClient.MACAddressLength) throw new ArgumentException();
 
-			m_bytes = new byte[6];
+			m_bytes = new byte[AddpClient.MACAddressLength];
 			for (int x = 0; x < m_bytes.Length; x++) m_bytes[x] = bytes[x];
 
 		} // End ctor
@@ -72,7 +72,7 @@ namespace LORRIRIA.Digi.Addp
 		/// </summary>
 		public AddpMACAddress(byte byte1, byte byte2, byte byte3, byte byte4, byte byte5, byte byte6)
 		{
-			m_bytes = new byte[6];
+			m_bytes = new byte[AddpClient.MACAddressLength];
 			m_bytes[0] = byte1;
 			m_bytes[1] = byte2;
 			m_bytes[2] = byte3;
@@ -87,7 +87,7 @@ namespace LORRIRIA.Digi.Addp
 		/// </summary>
 		public AddpMACAddress(AddpMACAddress mac)
 		{
-			m_bytes = new byte[6];
+			m_bytes = new byte[AddpClient.MACAddressLength];
 
 			// A default source with a null array yields an all-zero address instead of throwing.
 			if (mac.m_bytes != null)
@@ -106,7 +106,7 @@ namespace LORRIRIA.Digi.Addp
 			// of the struct only.
 			if (m_bytes == null)
 			{
-				m_bytes = new byte[6];
+				m_bytes = new byte[AddpClient.MACAddressLength];
 			}
 		}
 
