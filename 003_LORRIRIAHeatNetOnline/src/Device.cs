@@ -22,7 +22,7 @@ namespace LORRIRIA.HeatNetOnline
 		private DeviceInfoFlags m_deviceInfoFlags = DeviceInfoFlags.None;
 
 		//Device A and B Shared data fields
-		private DigiModel m_digiModel = (DigiModel)(-1); // BAD VALUE
+		private DigiModel m_digiModel = DigiModel.Invalid;
 		
 		//Device A and B specific data fields
 		private int m_productID = 0; // BAD VALUE
@@ -40,7 +40,7 @@ namespace LORRIRIA.HeatNetOnline
 		public Device(uint vendorID, Guid vendorGuid, AddpDeviceInfo info)
 		{
 			m_vendorID = vendorID;
-			m_vendorGuid = new Guid(vendorGuid.ToByteArray());
+			m_vendorGuid = vendorGuid;
 			m_info = info;
 
 			// Parsing runs on construction; its success result is not kept, so callers inspect
@@ -102,7 +102,7 @@ namespace LORRIRIA.HeatNetOnline
 			bool requestedFieldsLoaded = false;
 
 			//Determine if this is an A or B Unit
-			m_digiModel = (DigiModel)(-1); // BAD VALUE
+			m_digiModel = DigiModel.Invalid;
 			m_deviceInfoFlags = DeviceInfoFlags.None; // RESET
 
 			// The R1 Guid alone marks the device as model A. A V1 vendor-data model field parsed
@@ -116,12 +116,11 @@ namespace LORRIRIA.HeatNetOnline
 
 			if ((m_info.ValidDataFlags & AddpInfoValidFlags.VendorData) == AddpInfoValidFlags.VendorData)
 			{
-				byte[] js = m_info.VendorData.GetData();
-				string json = Encoding.ASCII.GetString(js);
+				string vendorData = Encoding.ASCII.GetString(m_info.VendorData.GetData());
 
 				// The vendor data may be padded with trailing NUL bytes, which are removed before
 				// splitting.
-				string cleanData = json.TrimEnd('\x00');
+				string cleanData = vendorData.TrimEnd('\x00');
 
 				if (!string.IsNullOrEmpty(cleanData))
 				{
@@ -173,7 +172,7 @@ namespace LORRIRIA.HeatNetOnline
                 }
                 else
                 {
-                    m_digiModel = (DigiModel)(-1); // BAD VALUE
+                    m_digiModel = DigiModel.Invalid;
                     requestedFieldsLoaded = false;
                 }
             }

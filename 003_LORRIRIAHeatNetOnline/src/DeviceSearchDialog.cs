@@ -201,7 +201,7 @@ namespace LORRIRIA.HeatNetOnline
 			AddpClient client = new AddpClient();
 			// The client is given this event's raw handle and signals it when a search result is
 			// ready.
-			AutoResetEvent mre = new AutoResetEvent(false);
+			AutoResetEvent resultEvent = new AutoResetEvent(false);
 
 			// The thread runs off the UI thread, so every control update goes through these
 			// delegates and ControlHelper.TryInvoke.
@@ -224,7 +224,7 @@ namespace LORRIRIA.HeatNetOnline
 				ControlHelper.TryInvoke(this, setStatusProgress, 0);
 				ControlHelper.TryInvoke(this, updateInterface);
 
-				client.StartAsyncSearch(mre.SafeWaitHandle.DangerousGetHandle());
+				client.StartAsyncSearch(resultEvent.SafeWaitHandle.DangerousGetHandle());
 
 				int progress;
 				do
@@ -232,9 +232,9 @@ namespace LORRIRIA.HeatNetOnline
 					// Cancellation is checked on every 0.1 s poll, so a stop request is seen
 					// within about that time.
 					token.ThrowIfCancellationRequested();
-					if (mre.WaitOne(TimeSpan.FromSeconds(0.1)))
+					if (resultEvent.WaitOne(TimeSpan.FromSeconds(0.1)))
 					{
-						mre.Reset();
+						resultEvent.Reset();
 
 						info = client.GetSearchResult();
 						ControlHelper.TryInvoke(this, processDeviceInfo, info);
@@ -269,7 +269,7 @@ namespace LORRIRIA.HeatNetOnline
 			// every exit path; the last thread to end clears the flag.
 			client.StopSearch();
 			client.Close();
-			mre.Dispose();
+			resultEvent.Dispose();
 
 			if (Interlocked.Decrement(ref m_searchThreadCount) == 0) m_searching.Clear();
 			ControlHelper.TryInvoke(this, setStatusProgress, int.MinValue);
@@ -283,16 +283,16 @@ namespace LORRIRIA.HeatNetOnline
 		///<param name="guid">vendor guid</param>
 		private void StartSearchThread(uint id, Guid guid)
 		{
-			Thread sampleThread;
+			Thread searchThread;
 			CancellationTokenSource cancelTokenSource = new CancellationTokenSource();
 
 			// Each thread captures its own token, so it can be cancelled on its own.
-			sampleThread = new Thread(() => SearchThread(id, guid, cancelTokenSource.Token));
+			searchThread = new Thread(() => SearchThread(id, guid, cancelTokenSource.Token));
 			// A background thread does not keep the process alive if the dialog is abandoned.
-			sampleThread.IsBackground = true;
-			sampleThread.Start();
+			searchThread.IsBackground = true;
+			searchThread.Start();
 
-			m_searchThreads.Add(new SearchThreadInfo(sampleThread, cancelTokenSource));
+			m_searchThreads.Add(new SearchThreadInfo(searchThread, cancelTokenSource));
 		}
 
 		///<summary>
@@ -304,8 +304,8 @@ namespace LORRIRIA.HeatNetOnline
 			StopSearchThreads();
 
 			// Two threads search with the same vendor ID, one for each vendor Guid.
-			StartSearchThread(1146506068u, Device.AddpVendorGuid_R1);
-			StartSearchThread(1146506068u, Device.AddpVendorGuid_R2);
+			StartSearchThread(AddpClient.DefaultVendorID, Device.AddpVendorGuid_R1);
+			StartSearchThread(AddpClient.DefaultVendorID, Device.AddpVendorGuid_R2);
 		}
 
 		///<summary>
@@ -320,7 +320,7 @@ namespace LORRIRIA.HeatNetOnline
 				// All threads are cancelled first and joined afterwards, so they wind down in
 				// parallel; each join waits at most 500 ms.
 				if (info.Thread.IsAlive)
-					info.cancelTokenSource.Cancel();
+					info.CancelTokenSource.Cancel();
 			}
 
 			foreach (SearchThreadInfo info in m_searchThreads)
@@ -617,7 +617,7 @@ namespace LORRIRIA.HeatNetOnline
 				get { return m_thread; }
 			}
 
-			public CancellationTokenSource cancelTokenSource
+			public CancellationTokenSource CancelTokenSource
 			{
 				get { return m_cancelTokenSource; }
 			}

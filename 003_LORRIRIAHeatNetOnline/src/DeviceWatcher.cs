@@ -19,7 +19,7 @@ namespace LORRIRIA.HeatNetOnline
     /// Thirty seconds, about six search passes of five seconds each, before a silent device is
     /// pinged.
     /// </summary>
-    private const int DeviceTimeoutSeconds = (int)(5 * 6); // 6 * seconds between each search
+    private const int DeviceTimeoutSeconds = SearchTimeoutSeconds * 6; // 6 * seconds between each search
 
     // Vendor Information
     private class VendorInfo
@@ -96,7 +96,7 @@ namespace LORRIRIA.HeatNetOnline
       }
 
       public Thread Thread { get { return m_thread; } }
-      public CancellationTokenSource cancelTokenSource { get { return m_cancelTokenSource; } }
+      public CancellationTokenSource CancelTokenSource { get { return m_cancelTokenSource; } }
     }
     private List<SearchThreadInfo> m_searchThreads = new List<SearchThreadInfo>(10);
     private object m_searchLock = new object();
@@ -340,7 +340,7 @@ namespace LORRIRIA.HeatNetOnline
 
       foreach (SearchThreadInfo info in m_searchThreads)
         if (info.Thread.IsAlive == true)
-          info.cancelTokenSource.Cancel();
+          info.CancelTokenSource.Cancel();
 
       foreach (SearchThreadInfo info in m_searchThreads)
         if (info.Thread.IsAlive == true)

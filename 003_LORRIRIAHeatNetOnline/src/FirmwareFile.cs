@@ -31,12 +31,12 @@ namespace LORRIRIA.HeatNetOnline
         // Constructors
         public FirmwareFile(Guid deviceGuid)
         {
-            m_deviceGuid = new Guid(deviceGuid.ToByteArray());
+            m_deviceGuid = deviceGuid;
         }
 
         public FirmwareFile(Guid deviceGuid, string filePath)
         {
-            m_deviceGuid = new Guid(deviceGuid.ToByteArray());
+            m_deviceGuid = deviceGuid;
             Open(filePath);
         }
 
@@ -50,7 +50,7 @@ namespace LORRIRIA.HeatNetOnline
             if (!m_disposed)
             {
                 if (disposing)
-                    if ((object)m_reader != null) m_reader.Dispose();
+                    if (m_reader != null) m_reader.Dispose();
 
                 m_disposed = true;
             }
@@ -200,16 +200,16 @@ namespace LORRIRIA.HeatNetOnline
 
         public static void Create(Guid deviceGuid, string firmwareFilePath, string outputFileName, string description)
         {
-            if ((object)description == null)
+            if (description == null)
                 throw new ArgumentNullException();
 
-            if ((object)firmwareFilePath == null)
+            if (firmwareFilePath == null)
                 throw new ArgumentNullException();
 
             if (!File.Exists(firmwareFilePath))
                 throw new FileNotFoundException();
 
-            if ((object)outputFileName == null)
+            if (outputFileName == null)
                 throw new ArgumentNullException();
 
             string folder = Path.GetDirectoryName(firmwareFilePath);
@@ -287,7 +287,7 @@ namespace LORRIRIA.HeatNetOnline
 
             m_filePath = string.Empty;
 
-            if ((object)m_reader != null)
+            if (m_reader != null)
                 m_reader.Dispose();
             m_reader = null;
 
@@ -341,15 +341,15 @@ namespace LORRIRIA.HeatNetOnline
                 }
                 finally
                 {
-                    if ((object)m_reader == null)
+                    if (m_reader == null)
                     {
-                        if ((object)inputFileReader != null)
+                        if (inputFileReader != null)
                             inputFileReader.Dispose();
 
-                        if ((object)decryptedStream != null)
+                        if (decryptedStream != null)
                             decryptedStream.Dispose();
 
-                        if ((object)inputFileStream != null)
+                        if (inputFileStream != null)
                             inputFileStream.Dispose();
                     }
                 }

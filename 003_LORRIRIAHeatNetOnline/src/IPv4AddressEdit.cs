@@ -136,7 +136,7 @@ namespace LORRIRIA.HeatNetOnline
                 // Three characters keep typed input to at most 999, which the Validating handler
                 // then clamps to 255.
                 textbox.MaxLength = 3;
-                textbox.Width = (int)(extent.Width * 1.0);
+                textbox.Width = (int)extent.Width;
                 // The octet position is stored as a string and read back by GetTextBoxIndex to
                 // pick the slot in m_bytes.
                 textbox.Tag = index.ToString();
@@ -286,11 +286,10 @@ namespace LORRIRIA.HeatNetOnline
 
         private void UpdateSize()
         {
-            Size size = new Size(CalculateWidth(), CalculateHeight());
-            Size s = CalculateSize();
+            Size size = CalculateSize();
 
             // The comparison stops the resize events from calling this method again without end.
-            if (!this.Size.Equals(s)) this.Size = s;
+            if (!this.Size.Equals(size)) this.Size = size;
         }
 
         protected override void OnBackColorChanged(EventArgs e)

@@ -72,13 +72,13 @@ namespace LORRIRIA.HeatNetOnline
                 throw new ArgumentException();
 
             byte[] bytes = address.GetAddressBytes();
-            byte[] array = mask.GetAddressBytes();
+            byte[] maskBytes = mask.GetAddressBytes();
 
-            if (bytes.Length != array.Length)
+            if (bytes.Length != maskBytes.Length)
                 throw new ArgumentException();
 
             for (int i = 0; i < bytes.Length; i++)
-                bytes[i] &= (byte)~array[i];
+                bytes[i] &= (byte)~maskBytes[i];
 
             return new IPAddress(bytes);
         }
@@ -95,13 +95,13 @@ namespace LORRIRIA.HeatNetOnline
                 throw new ArgumentException();
 
             byte[] bytes = address.GetAddressBytes();
-            byte[] array = mask.GetAddressBytes();
+            byte[] maskBytes = mask.GetAddressBytes();
 
-            if (bytes.Length != array.Length)
+            if (bytes.Length != maskBytes.Length)
                 throw new ArgumentException();
 
             for (int i = 0; i < bytes.Length; i++)
-                bytes[i] &= array[i];
+                bytes[i] &= maskBytes[i];
 
             return new IPAddress(bytes);
         }

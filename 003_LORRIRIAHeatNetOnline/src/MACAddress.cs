@@ -62,8 +62,8 @@ namespace LORRIRIA.HeatNetOnline {
         MACAddress macAddress = new MACAddress();
         string[] values = s.Split(':');
         // There must be exactly five colons. A leading or trailing colon gives seven parts.
-        if (values.Length != 6) return false;
-        for (int i = 0; i < 6; i++) {
+        if (values.Length != Length) return false;
+        for (int i = 0; i < Length; i++) {
           string value = values[i];
           // This rejects parts longer than two characters, such as "0x1F" or "001". A one-digit
           // part like "A" still parses, as 0x0A.

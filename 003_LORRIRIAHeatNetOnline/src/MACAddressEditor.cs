@@ -20,7 +20,7 @@ namespace LORRIRIA.HeatNetOnline
     /// Always six entries, indexed by each text box's Tag; SetValue copies into this array rather
     /// than replacing it.
     /// </summary>
-    private byte[] m_bytes = new byte[6];
+    private byte[] m_bytes = new byte[MACAddress.Length];
     /// <summary>
     /// Stays false until every child exists, so overrides raised by base-class setup during
     /// construction skip touching the arrays.
@@ -38,7 +38,7 @@ namespace LORRIRIA.HeatNetOnline
     public MACAddressEditor()
     {
       // allocate the arrays
-      m_textboxes = new TextBox[6];
+      m_textboxes = new TextBox[MACAddress.Length];
       m_labels = new Label[5];
 
       // allocate the text boxes and labels
@@ -108,7 +108,7 @@ namespace LORRIRIA.HeatNetOnline
         textbox.BorderStyle = BorderStyle.None;
         textbox.Dock = DockStyle.Left;
         textbox.MaxLength = 2;
-        textbox.Width = (int)(1.0 * size.Width);
+        textbox.Width = (int)size.Width;
         // The tag holds the byte position; GetTextBoxIndex converts it back to index m_bytes.
         textbox.Tag = index.ToString();
         textbox.TabIndex = tabIndex;

@@ -127,44 +127,44 @@ namespace LORRIRIA.HeatNetOnline
 			if (fields.Length != 2)
 				return false;
 
-			string[] lhs = fields[0].Split('/');
-			if (lhs.Length != 2)
+			string[] dateFields = fields[0].Split(DateSeparator);
+			if (dateFields.Length != 2)
 				return false;
 
-			string[] rhs = fields[1].Split(':');
-			if (rhs.Length != 3)
+			string[] timeFields = fields[1].Split(TimeSeparator);
+			if (timeFields.Length != 3)
 				return false;
 
 			// Convert to real type
-			byte m;
+			byte month;
 			// byte.TryParse rejects negative numbers and values above 255 before the range checks.
 			// Single digits such as "3/5 8:5:9" are accepted.
-			if (!byte.TryParse(lhs[0], out m)) return false;
+			if (!byte.TryParse(dateFields[0], out month)) return false;
 
-			byte d;
-			if (!byte.TryParse(lhs[1], out d)) return false;
+			byte day;
+			if (!byte.TryParse(dateFields[1], out day)) return false;
 
-			byte h;
-			if (!byte.TryParse(rhs[0], out h)) return false;
+			byte hour;
+			if (!byte.TryParse(timeFields[0], out hour)) return false;
 
-			byte s1;
-			if (!byte.TryParse(rhs[1], out s1)) return false;
+			byte minute;
+			if (!byte.TryParse(timeFields[1], out minute)) return false;
 
-			byte s2;
-			if (!byte.TryParse(rhs[2], out s2)) return false;
+			byte second;
+			if (!byte.TryParse(timeFields[2], out second)) return false;
 
 			// Range check
-			if (m < MinMonth || m > MaxMonth) return false;
-			if (d < MinDay || d > MaxDay) return false;
-			if (h < MinHour || h > 23) return false;
-			if (s1 < MinMinute || s1 > 59) return false;
-			if (s2 < MinSecond || s2 > 59) return false;
+			if (month < MinMonth || month > MaxMonth) return false;
+			if (day < MinDay || day > MaxDay) return false;
+			if (hour < MinHour || hour > MaxHour) return false;
+			if (minute < MinMinute || minute > MaxMinute) return false;
+			if (second < MinSecond || second > MaxSecond) return false;
 
 			// More range checking
-			if (d > HeatNetCultureInfo.MonthMaxDays[m - 1]) return false;
+			if (day > HeatNetCultureInfo.MonthMaxDays[month - 1]) return false;
 
 			// Construct output
-			result = new MonthDayTime(m, d, h, s1, s2);
+			result = new MonthDayTime(month, day, hour, minute, second);
 			return true;
 		}
 
@@ -237,12 +237,12 @@ namespace LORRIRIA.HeatNetOnline
 
 		#region static fields
 
-		public static readonly MonthDayTime MinValue = new MonthDayTime((byte)MinMonth, (byte)MinDay, (byte)MinHour, (byte)MinMinute, (byte)MinSecond);
+		public static readonly MonthDayTime MinValue = new MonthDayTime(MinMonth, MinDay, MinHour, MinMinute, MinSecond);
 
 		/// <summary>
 		/// MaxValue is 12/31 23:59:59 and MinValue is 01/01 00:00:00.
 		/// </summary>
-		public static readonly MonthDayTime MaxValue = new MonthDayTime((byte)MaxMonth, (byte)MaxDay, (byte)MaxHour, (byte)MaxMinute, (byte)MaxSecond);
+		public static readonly MonthDayTime MaxValue = new MonthDayTime(MaxMonth, MaxDay, MaxHour, MaxMinute, MaxSecond);
 
 		#endregion
 	}

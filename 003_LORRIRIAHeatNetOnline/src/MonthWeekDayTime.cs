@@ -20,20 +20,20 @@ namespace LORRIRIA.HeatNetOnline
 		public const int	MinSecond	= 0;
 		public const int	MaxSecond	= 59;
 
-		private byte		m_month		= 1;
-		private byte		m_week		= 1;
-		private byte		m_weekday	= 0;
-		private byte		m_hour		= 0;
-		private byte		m_minute	= 0;
-		private byte		m_second	= 0;
+		private byte		m_month		= MinMonth;
+		private byte		m_week		= MinWeek;
+		private byte		m_weekday	= MinWeekDay;
+		private byte		m_hour		= MinHour;
+		private byte		m_minute	= MinMinute;
+		private byte		m_second	= MinSecond;
 
 		public MonthWeekDayTime()
 		{
-			this.m_month	= 1;
-			this.m_weekday	= 0;
-			this.m_hour		= 0;
-			this.m_minute	= 0;
-			this.m_second	= 0;
+			this.m_month	= MinMonth;
+			this.m_weekday	= MinWeekDay;
+			this.m_hour		= MinHour;
+			this.m_minute	= MinMinute;
+			this.m_second	= MinSecond;
 		}
 		public MonthWeekDayTime(byte month, byte week, byte day, byte hour, byte minute, byte second)
 		{
@@ -67,14 +67,14 @@ namespace LORRIRIA.HeatNetOnline
 				throw new ArgumentNullException();
 			result	= null;
 			s		= s.Trim();
-			string[] arr1	= s.Split(' ');
-			if(arr1.Length != 2)
+			string[] fields	= s.Split(' ');
+			if(fields.Length != 2)
 				return false;
-			string[] arr2	= arr1[0].Split(MonthWeekDayTime.DateSeparator);
-			if(arr2.Length != 3)
+			string[] dateFields	= fields[0].Split(MonthWeekDayTime.DateSeparator);
+			if(dateFields.Length != 3)
 				return false;
-			string[] arr3	= arr1[1].Split(MonthWeekDayTime.TimeSeparator);
-			if(arr3.Length != 3)
+			string[] timeFields	= fields[1].Split(MonthWeekDayTime.TimeSeparator);
+			if(timeFields.Length != 3)
 				return false;
 
 			byte month;
@@ -84,17 +84,17 @@ namespace LORRIRIA.HeatNetOnline
 			byte minute;
 			byte second;
 
-			if(!byte.TryParse(arr2[0], out month))
+			if(!byte.TryParse(dateFields[0], out month))
 				return false;
-			if(!byte.TryParse(arr2[1], out week))
+			if(!byte.TryParse(dateFields[1], out week))
 				return false;
-			if(!byte.TryParse(arr2[2], out day))
+			if(!byte.TryParse(dateFields[2], out day))
 				return false;
-			if(!byte.TryParse(arr3[0], out hour))
+			if(!byte.TryParse(timeFields[0], out hour))
 				return false;
-			if(!byte.TryParse(arr3[1], out minute))
+			if(!byte.TryParse(timeFields[1], out minute))
 				return false;
-			if(!byte.TryParse(arr3[2], out second))
+			if(!byte.TryParse(timeFields[2], out second))
 				return false;
 			if(month < MonthWeekDayTime.MinMonth || month > MonthWeekDayTime.MaxMonth)
 				return false;
@@ -211,7 +211,7 @@ namespace LORRIRIA.HeatNetOnline
 			);
 		}
 
-		public static readonly MonthWeekDayTime	MinValue = new MonthWeekDayTime((byte)1, (byte)1, (byte)0, (byte)0, (byte)0, (byte)0);
-		public static readonly MonthWeekDayTime	MaxValue = new MonthWeekDayTime((byte)MaxMonth, (byte)MaxWeek, (byte)MaxWeekDay, (byte)MaxHour, (byte)MaxMinute, (byte)MaxSecond);
+		public static readonly MonthWeekDayTime	MinValue = new MonthWeekDayTime(MinMonth, MinWeek, MinWeekDay, MinHour, MinMinute, MinSecond);
+		public static readonly MonthWeekDayTime	MaxValue = new MonthWeekDayTime(MaxMonth, MaxWeek, MaxWeekDay, MaxHour, MaxMinute, MaxSecond);
 	}
 }

@@ -27,18 +27,18 @@ namespace LORRIRIA.HeatNetOnline
         {
             this.m_startTime = 0L;
             this.m_stopTime = 0L;
-            long num;
+            long frequency;
             // The frequency is in counts per second, so dividing a count difference by it gives
             // seconds.
-            if (QueryPerformanceFrequency(out num))
+            if (QueryPerformanceFrequency(out frequency))
             {
                 this.m_method = TimingMethod.PerformanceCounter;
-                this.m_frequency = num;
+                this.m_frequency = frequency;
             }
             else
             {
                 this.m_method = TimingMethod.DateTimeTicks;
-                this.m_frequency = 10000000.0;
+                this.m_frequency = TimeSpan.TicksPerSecond;
             }
         }
 

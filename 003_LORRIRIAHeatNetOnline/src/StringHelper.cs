@@ -11,11 +11,9 @@ namespace LORRIRIA.HeatNetOnline
             // so a copy is passed to keep the caller's string untouched.
             string labelText = string.Copy(str);
             
-            TextFormatFlags flags = TextFormatFlags.Default;
-            flags = TextFormatFlags.ModifyString | TextFormatFlags.PathEllipsis;
+            TextFormatFlags flags = TextFormatFlags.ModifyString | TextFormatFlags.PathEllipsis;
             // A height of 0 limits only the width; the measured size itself is not used.
-            Size currentSize = System.Windows.Forms.TextRenderer.MeasureText(labelText, font,
-                                                                             new Size(width, 0), flags);
+            System.Windows.Forms.TextRenderer.MeasureText(labelText, font, new Size(width, 0), flags);
             return labelText;
         }
 
