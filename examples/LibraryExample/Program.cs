@@ -1,6 +1,7 @@
-// Example of the device library (003) as another program calls it: pick a device in
-// DeviceSearchDialog, show its MAC in a MACAddressEditor beside an IntegerUpDown and, given an
-// image file, wrap it with FirmwareFile.Create into a firmware file for that device's model.
+// Example of the device library (LORRIRIA.HeatNetOnline) as another program calls it: pick a
+// device in DeviceSearchDialog, show its MAC in a MACAddressEditor beside an IntegerUpDown and,
+// given an image file, wrap it with FirmwareFile.Create into a firmware file for that device's
+// model.
 //
 //   mono LibraryExample.exe [image.bin]
 using System;
